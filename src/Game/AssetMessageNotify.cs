@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace Game
+{
+	/// <summary>
+	/// プッシュ通知文章マスター
+	/// </summary>
+	public class AssetMessageNotify : AssetMessageGame
+	{
+	}
+}

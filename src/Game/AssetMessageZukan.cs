@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace Game
+{
+	/// <summary>
+	/// 図鑑文章マスター
+	/// </summary>
+	public class AssetMessageZukan : AssetMessageGame
+	{
+	}
+}

@@ -1,0 +1,8 @@
+namespace UniLinq
+{
+	enum SortDirection
+	{
+		Ascending,
+		Descending,
+	}
+}
