@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using System;
-using Game.SaveData;
+using static Game.SaveData;
 using Game;
 
 public class GameController : MonoBehaviour {

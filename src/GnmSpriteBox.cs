@@ -1,6 +1,5 @@
 using UnityEngine;
 using Serialize;
-using GameDataEditor;
 
 /// <summary>
 /// 透過スプライトを表示するスクリプト

@@ -3,7 +3,6 @@ using UnityEngine.Rendering;
 using System.Collections.ObjectModel;
 using System.Collections.Generic;
 using Serialize;
-using GameDataEditor;
 using System;
 using Game;
 

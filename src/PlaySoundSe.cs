@@ -17,6 +17,15 @@ public class PlaySoundSe : PlaySound
     };
 
     /// <summary>
+    /// モーダルのボタン操作用SE(SEリストの配列番号)
+    /// </summary>
+    public enum SeType
+    {
+        Touch = (int)No.TAP, // タップ
+        TouchCancel = (int)No.Close, // キャンセル・クローズ
+    };
+
+    /// <summary>
     /// SEを再生する
     /// </summary>
     /// <param name="i_no">SEリストの配列番号(0～</param>

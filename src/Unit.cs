@@ -2,7 +2,7 @@ using UnityEngine;
 using System;
 
 using Game;
-using Game.SaveData;
+using static Game.SaveData;
 
 public class Unit : UnityEngine.MonoBehaviour {
   // ステート.

@@ -1,7 +1,6 @@
 using UnityEngine;
 using UniLinq;
 using Serialize;
-using GameDataEditor;
 
 using Game;
 

@@ -1,6 +1,5 @@
 using UnityEngine;
 using Serialize;
-using GameDataEditor;
 
 namespace Game
 {

@@ -1,5 +1,4 @@
 using Serialize;
-using GameDataEditor;
 
 namespace Game
 {

@@ -4,8 +4,6 @@ using UnityEngine;
 using System;
 using Serialize;
 using Game;
-using GameDataEditor;
-using LocalDefine;
 
 namespace Game
 {

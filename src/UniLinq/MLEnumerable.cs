@@ -37,6 +37,20 @@ namespace UniLinq
         }
 
         /// <summary>
+        /// リストの各要素に対して後ろから処理を行う。actionがfalseを返したらそこで止める
+        /// </summary>
+        public static void ForeachRB<T>(this List<T> list, Func<T, bool> action)
+        {
+            for (int i = list.Count - 1; i >= 0; i--)
+            {
+                if (!action(list[i]))
+                {
+                    break;
+                }
+            }
+        }
+
+        /// <summary>
         /// ソース中の要素のうち、nullでないものを返す
         /// </summary>
         public static IEnumerable<TSource> NotNull<TSource>(this IEnumerable<TSource> source)
