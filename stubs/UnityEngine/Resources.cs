@@ -86,7 +86,7 @@ namespace UnityEngine
 			for (Type t = type; t != null && !IsEngineBase(t); t = t.BaseType)
 				foreach (FieldInfo f in t.GetFields(Fields))
 				{
-					if (f.IsInitOnly || f.IsNotSerialized || typeof(Delegate).IsAssignableFrom(f.FieldType)) continue;
+					if (f.IsInitOnly || f.IsDefined(typeof(NonSerializedAttribute), false) || typeof(Delegate).IsAssignableFrom(f.FieldType)) continue;
 					if (f.IsPublic || f.IsDefined(typeof(SerializeField), false)) yield return f;
 				}
 		}
