@@ -206,7 +206,7 @@ namespace UnityEngine
 		//------------------------------------------------------ coroutines
 		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string name)
 		{
-			var co = new Coroutine { m_owner = owner, m_name = name };
+			var co = new Coroutine { m_owner = owner, m_name = name, m_frame = Time.s_frameCount };
 			co.m_stack.Push(routine);
 			if (!owner.gameObject.activeInHierarchy) return co;
 			s_coroutines.Add(co);
@@ -238,7 +238,8 @@ namespace UnityEngine
 		{
 			foreach (var co in s_coroutines.ToArray())
 			{
-				if (co.m_done) continue;
+				// Like Unity, a coroutine started in this frame goes on from its first yield in the next one.
+				if (co.m_done || co.m_frame == Time.s_frameCount) continue;
 				if (co.m_owner == null || !co.m_owner.gameObject.activeInHierarchy) { co.m_done = true; continue; }
 				if (Time.s_time + 1e-4f < co.m_waitUntil) continue;
 				try { Advance(co); }

@@ -17,9 +17,9 @@ namespace UnityEngine
 
 		public static bool operator ==(Object x, Object y)
 		{
-			bool xNull = (object)x == null || x.m_destroyed;
-			bool yNull = (object)y == null || y.m_destroyed;
-			if (xNull || yNull) return xNull && yNull;
+			// As in Unity, a destroyed object equals null, but two objects are equal only when they are the same one.
+			if ((object)y == null) return (object)x == null || x.m_destroyed;
+			if ((object)x == null) return y.m_destroyed;
 			return ReferenceEquals(x, y);
 		}
 		public static bool operator !=(Object x, Object y) { return !(x == y); }
@@ -110,6 +110,7 @@ namespace UnityEngine
 		internal string m_name;
 		internal Stack<IEnumerator> m_stack = new Stack<IEnumerator>();
 		internal float m_waitUntil;
+		internal int m_frame;
 		internal bool m_done;
 	}
 
