@@ -49,9 +49,10 @@ public static class GameHost
 		foreach (var s in s_statics) s.Key.SetValue(null, s.Value);
 		Player.RealTime = false;
 		Log.Clear();
-		Player.Boot();
+		// Before the boot: the first scene's Awake already reads PlayerPrefs and logs.
 		Engine.LogHandler = Log.Add;
 		Engine.PersistentDataPath = dataPath;
+		Player.Boot();
 		Run(seconds);
 	}
 
