@@ -12,6 +12,7 @@ public class ModalSaveDel : ModalBase {
         Result = 1;
         GO.UD.saveDelete();
         GO.UD.SetInitData();
+        GO.UD.SaveVersion();
         GO.GC.GnmDataInit();
         GO.IsTitleDisp = false;
         GO.ChangeScene("SceneStart", null);

@@ -75,8 +75,7 @@ namespace Game
 
 		public bool LoadVersion()
 		{
-			// A missing key reads as 0, which is treated as no save yet; saveDelete leads here
-			// too.
+			// A missing key reads as 0, which is treated as no save yet.
 			version = PlayerPrefs.GetFloat("VERSION", 0);
 			if (version == 0)
 			{
@@ -178,8 +177,8 @@ namespace Game
 		}
 
 		/// <summary>
-		/// Clears every PlayerPrefs key including VERSION, so the next Load builds fresh data and
-		/// writes it over the save file.
+		/// Clears every PlayerPrefs key including VERSION; ModalSaveDel writes VERSION again with
+		/// the new data, so the next Load keeps that save.
 		/// </summary>
 		public void saveDelete()
 		{
