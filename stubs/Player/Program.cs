@@ -146,7 +146,7 @@ public static class Player
 	}
 
 	/// <summary>The screen: the active objects with their screen positions, label texts, toggles, sliders,
-	/// sound volumes, and the IMGUI lines.</summary>
+	/// sound volumes, renderer textures, and the IMGUI lines.</summary>
 	public static string Show()
 	{
 		var sb = new StringBuilder();
@@ -176,6 +176,8 @@ public static class Player
 		if (slider != null) parts.Add(string.Format(CultureInfo.InvariantCulture, "slider={0:F2}", slider.value));
 		AudioSource audio = go.GetComponent<AudioSource>();
 		if (audio != null) parts.Add(string.Format(CultureInfo.InvariantCulture, "volume={0:F2}", audio.volume));
+		Renderer renderer = go.GetComponent<Renderer>();
+		if (renderer != null && renderer.material.mainTexture != null && renderer.material.mainTexture.name != "blank") parts.Add("texture=" + renderer.material.mainTexture.name);
 		if (go.GetComponent<UIButton>() != null) parts.Add("[button]");
 		sb.AppendLine(string.Join(" ", parts));
 		foreach (Transform child in go.transform) ShowTree(child.gameObject, depth + 1, cam, sb);
