@@ -1,0 +1,157 @@
+using System;
+using System.Linq;
+using System.Reflection;
+using Game;
+using UnityEngine;
+using UnityEngine.Advertisements;
+using Xunit;
+
+/// <summary>The ad offers and their rewards (issue 16): the special stall, the troupe's extra characters, the daily cap.</summary>
+public class AdsTests
+{
+	const string Yes = "click WarningModal01(Clone)/Base/BtnLayout2L(014)/btn_yes";
+	const string No = "click WarningModal01(Clone)/Base/BtnLayout2L(014)/btn_no";
+
+	static string WarningText { get { return GameHost.Find("WarningModal01(Clone)/Base/tx_text").GetComponent<UILabel>().text; } }
+	static string Msg(string key) { return GameHost.GO.MsgMaster.GetText(key); }
+
+	/// <summary>Taps the special stall's put button, then answers the offer.</summary>
+	static void Offer(string answer)
+	{
+		Warehouse.Put("unit_0018");
+		Assert.Contains(Msg("KEY_Gnm_AdsItem"), WarningText);
+		Assert.Equal("", GameHost.Do(answer));
+		GameHost.Run(2);
+	}
+
+	[Fact]
+	public void WatchingTheSpecialStallOfferPutsItOnStallSixAndCountsTheView()
+	{
+		Warehouse.Open();
+		Offer(Yes);
+		Assert.Contains("特別屋台", GameHost.Find("GnmInfoModal(Clone)/Base/tx_info_top_#442200").GetComponent<UILabel>().text);
+		Assert.NotNull(GameHost.Find("FarmBg/L_005_0067(Clone)"));
+		Assert.Equal("[FF2600]時間経過で再入荷　", Warehouse.Label("unit_0018", "tx_gnm_item_have"));
+		SaveData saved = GameHost.Saved();
+		Assert.Equal("unit_0018", saved.game.userYataiData[6].unitId);
+		Assert.Equal(0, saved.game.gnm_yatai_use);
+		Assert.Equal(0, saved.game.userUnitInfo.First(u => u.unitId == "unit_0018").lib.haveCount);
+		Assert.Equal(1, saved.conf.adsTodayPlayCount);
+		GameHost.NoExceptions();
+	}
+
+	[Fact]
+	public void CatchingTheTroupeAndWatchingAddsCharactersAtEveryStall()
+	{
+		Warehouse.Open();
+		Warehouse.Put("unit_0001");
+		GameHost.Do("click GnmInfoModal(Clone)/Base/BtnLayout1L(013)/btn_ok");
+		Offer(Yes);
+		GameHost.Do("click GnmInfoModal(Clone)/Base/BtnLayout1L(013)/btn_ok");
+		GameHost.Do("click WarehouseModal00(Clone)/Base/btn_close");
+		GameHost.Run(2);
+		UnityEngine.Random.InitState(16);
+		// Stall 6 calls a character each tick; the troupe is held back while unit_0032 is out, so that one is collected.
+		for (int i = 0; i < 200 && GameHost.Find("WarningModal01(Clone)") == null; i++)
+		{
+			GameHost.Data.game.userYataiData[6].nextUpTime = GameUtility.getNowUT() - 1;
+			GameHost.Run(1);
+			GameHost.Do("click GnmInfoModal(Clone)/Base/BtnLayout1L(013)/btn_ok");
+			GameHost.Do("click GnmMsgModal(Clone)/Base/btn_ok");
+			GameHost.Run(1);
+			Swipe("FarmBg/unit_0053(Clone)");
+			Swipe("FarmBg/unit_0032(Clone)");
+		}
+		Assert.Contains(Msg("KEY_Gnm_AdsCheck"), WarningText);
+		GameHost.Run(1);
+
+		foreach (int s in new[] { 1, 6 }) GameHost.Data.game.userYataiData[s].nextUpTime = GameUtility.getNowUT() + 60;
+		int before = Characters();
+		GameHost.Do(Yes);
+		GameHost.Run(2);
+		// 4 or 5 each for "stall 0", stall 1 and stall 6
+		Assert.InRange(Characters() - before, 12, 15);
+		Assert.Equal(2, GameHost.Data.conf.adsTodayPlayCount);
+		GameHost.NoExceptions();
+	}
+
+	static void Swipe(string path)
+	{
+		GameObject unit = GameHost.Find(path);
+		if (unit == null) return;
+		Vector3 p = GameObject.Find("Main Camera").GetComponent<Camera>().WorldToScreenPoint(unit.transform.position);
+		GameHost.Do(string.Format(System.Globalization.CultureInfo.InvariantCulture, "drag {0} {1} {2} {1}", p.x - 40, p.y, p.x + 40));
+	}
+
+	static int Characters() { return GameHost.Data.game.userUnitData.Count(d => d.ofs >= 0); }
+
+	[Fact]
+	public void DecliningChangesNothingAndTheWarehouseTakesTheNextPut()
+	{
+		Warehouse.Open();
+		Offer(No);
+		Assert.Null(GameHost.Find("GnmAds_Getchar"));
+		Assert.Equal("unit_ID_empty", GameHost.Data.game.userYataiData[6].unitId);
+		Assert.Equal(1, GameHost.GO.UD.GetUnitInfo("unit_0018").lib.haveCount);
+		Assert.Equal(0, GameHost.Data.conf.adsTodayPlayCount);
+		Warehouse.Put("unit_0001");
+		Assert.Equal("unit_0001", GameHost.Data.game.userYataiData[1].unitId);
+		GameHost.NoExceptions();
+	}
+
+	[Fact]
+	public void TheDailyCapRefusesTheAdUntilANewDay()
+	{
+		long today = GameUtility.dateTimeToUnixTime(DateTime.Today.ToUniversalTime());
+		Warehouse.Open(() => { GameHost.Data.conf.adsLastCheckTime = today; GameHost.Data.conf.adsTodayPlayCount = 21; });
+		Offer(Yes);
+		Assert.Contains(Msg("KEY_warning18"), WarningText);
+		Assert.Equal("unit_ID_empty", GameHost.Data.game.userYataiData[6].unitId);
+		Assert.Equal(21, GameHost.Data.conf.adsTodayPlayCount);
+		GameHost.Do("click WarningModal01(Clone)/Base/BtnLayout1L(013)/btn_ok");
+		GameHost.Run(1);
+
+		GameHost.Data.conf.adsLastCheckTime = today - 86400;
+		Offer(Yes);
+		Assert.Equal("unit_0018", GameHost.Data.game.userYataiData[6].unitId);
+		Assert.Equal(1, GameHost.Data.conf.adsTodayPlayCount);
+		Assert.Equal(today, GameHost.Data.conf.adsLastCheckTime);
+		GameHost.NoExceptions();
+	}
+
+	[Fact]
+	public void AnAdThatIsNotReadyShowsTheErrorAndLeavesTheWarehouseUsable()
+	{
+		Warehouse.Open();
+		PropertyInfo ready = typeof(Advertisement).GetProperty("isInitialized");
+		ready.SetValue(null, false);
+		try { Offer(Yes); }
+		finally { ready.SetValue(null, true); }
+		Assert.Contains(Msg("KEY_warning12"), WarningText);
+		Assert.Equal(0, GameHost.Data.conf.adsTodayPlayCount);
+		GameHost.Do("click WarningModal01(Clone)/Base/BtnLayout1L(013)/btn_ok");
+		GameHost.Run(1);
+		Warehouse.Put("unit_0001");
+		Assert.Equal("unit_0001", GameHost.Data.game.userYataiData[1].unitId);
+		GameHost.NoExceptions();
+	}
+
+	[Fact]
+	public void TheSpecialStallComesBackAtNoonOnlyWhenNoneIsLeft()
+	{
+		Warehouse.Open(() => {
+			GameHost.GO.UD.GetUnitInfo("unit_0018").lib.haveCount = 0;
+			GameHost.Data.game.gnm_exItemAddtime = DateTime.Now.AddMinutes(-1);
+		});
+		GameHost.Run(1);
+		Assert.Equal(1, GameHost.GO.UD.GetUnitInfo("unit_0018").lib.haveCount);
+		DateTime next = GameHost.Data.game.gnm_exItemAddtime;
+		Assert.True(next > DateTime.Now && next <= DateTime.Now.AddDays(1) && next.Hour == 12 && next.Minute == 0);
+
+		GameHost.GO.UD.GetUnitInfo("unit_0018").lib.haveCount = 3;
+		GameHost.Data.game.gnm_exItemAddtime = DateTime.Now.AddMinutes(-1);
+		GameHost.Run(1);
+		Assert.Equal(3, GameHost.GO.UD.GetUnitInfo("unit_0018").lib.haveCount);
+		GameHost.NoExceptions();
+	}
+}
