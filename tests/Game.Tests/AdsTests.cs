@@ -29,7 +29,7 @@ public class AdsTests
 	{
 		Warehouse.Open();
 		Offer(Yes);
-		Assert.Contains("特別屋台", GameHost.Find("GnmInfoModal(Clone)/Base/tx_info_top_#442200").GetComponent<UILabel>().text);
+		Assert.Contains("ごちそう", GameHost.Find("GnmInfoModal(Clone)/Base/tx_info_top_#442200").GetComponent<UILabel>().text);
 		Assert.NotNull(GameHost.Find("FarmBg/L_005_0067(Clone)"));
 		Assert.Equal("[FF2600]時間経過で再入荷　", Warehouse.Label("unit_0018", "tx_gnm_item_have"));
 		SaveData saved = GameHost.Saved();
