@@ -123,12 +123,13 @@ namespace UnityEngine
 	public sealed class BoxCollider2D : Collider2D
 	{
 		public Vector2 size = new Vector2(1f, 1f);
-		internal bool Hits(Vector2 center, float radius)
+		/// <summary>The distance from a point to the box (0 inside).</summary>
+		internal float Gap(Vector2 center)
 		{
 			Vector3 p = transform.position, s = transform.lossyScale;
 			float hx = Math.Abs(size.x * s.x) / 2f, hy = Math.Abs(size.y * s.y) / 2f;
 			float dx = Math.Max(Math.Abs(center.x - p.x) - hx, 0f), dy = Math.Max(Math.Abs(center.y - p.y) - hy, 0f);
-			return dx * dx + dy * dy < radius * radius;
+			return (float)Math.Sqrt(dx * dx + dy * dy);
 		}
 	}
 
@@ -172,7 +173,7 @@ namespace UnityEngine
 			{
 				if (!go.activeInHierarchy) continue;
 				foreach (BoxCollider2D box in go.GetComponents<BoxCollider2D>())
-					if (box.enabled && box.Hits(to, circle.WorldRadius) && !box.Hits(from, circle.WorldRadius)) return true;
+					if (box.enabled && box.Gap(to) < circle.WorldRadius && box.Gap(to) < box.Gap(from)) return true;
 			}
 			return false;
 		}
