@@ -22,7 +22,7 @@ public class PauseTests
 		string[] sent = GameHost.Log.Where(l => l.StartsWith(Send)).ToArray();
 		Assert.Equal(2, sent.Length);
 		Assert.Matches(@"\(屋台の営業が終わりました。また出しましょう！, (499|500), 0, 7045060\)$", sent[0]);
-		Assert.Matches(@"\(特別屋台が入荷しました！, (3599|3600), 86400, 7045061\)$", sent[1]);
+		Assert.Matches(@"\(ごちそうが入荷しました！, (3599|3600), 86400, 7045061\)$", sent[1]);
 
 		Farm.Stall1.nextUpTime = Farm.Now - 1;
 		GameHost.Run(3);
