@@ -50,7 +50,10 @@ public class AdsTests
 		GameHost.Do("click GnmInfoModal(Clone)/Base/BtnLayout1L(013)/btn_ok");
 		GameHost.Do("click WarehouseModal00(Clone)/Base/btn_close");
 		GameHost.Run(2);
-		UnityEngine.Random.InitState(16);
+		// Stall 1 stays open but calls no one meanwhile, so the farm stays under the placement cap whatever the clock.
+		GameHost.Data.game.userYataiData[1].nextUpTime = GameUtility.getNowUT() + 3600;
+		GameHost.Data.game.userYataiData[1].endTime = GameUtility.getNowUT() + 7200;
+		UnityEngine.Random.InitState(5);
 		// Stall 6 calls a character each tick; the troupe is held back while unit_0032 is out, so that one is collected.
 		for (int i = 0; i < 200 && GameHost.Find("WarningModal01(Clone)") == null; i++)
 		{
