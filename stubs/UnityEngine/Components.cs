@@ -90,7 +90,6 @@ namespace UnityEngine
 	{
 		readonly Dictionary<string, bool> m_bools = new Dictionary<string, bool>();
 		public void SetBool(string name, bool value) { m_bools[name] = value; }
-		public bool GetBool(string name) { return m_bools.TryGetValue(name, out bool v) && v; }
 	}
 
 	public sealed class ParticleSystem : Component

@@ -50,8 +50,6 @@ namespace UnityEngine
 	{
 		public float r, g, b, a;
 		public Color(float r, float g, float b, float a) { this.r = r; this.g = g; this.b = b; this.a = a; }
-		public Color(float r, float g, float b) : this(r, g, b, 1f) { }
-		public static Color white { get { return new Color(1f, 1f, 1f, 1f); } }
 	}
 
 	[Serializable]
@@ -99,7 +97,6 @@ namespace UnityEngine
 	{
 		static readonly string[] s_names = { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI", "", "", "ITEM" };
 		public static int NameToLayer(string layerName) { return Array.IndexOf(s_names, layerName); }
-		public static string LayerToName(int layer) { return layer >= 0 && layer < s_names.Length ? s_names[layer] : ""; }
 		public static int GetMask(params string[] layerNames)
 		{
 			int mask = 0;

@@ -54,7 +54,6 @@ namespace UnityEngine
 			s_mouseHeld = held;
 			mousePosition = position;
 		}
-		public static void SetGravity(Vector3 gravity) { s_gyro.gravity = gravity; }
 
 		internal static void EndFrame() { s_held.Clear(); s_down.Clear(); s_mouseDown = false; s_mouseUp = false; }
 		internal static void Clear() { EndFrame(); s_mouseHeld = false; mousePosition = Vector3.zero; s_gyro.gravity = Vector3.zero; }
