@@ -10,7 +10,7 @@ public class DebugOverlayTests
 	public void EndKeyShowsTheFpsAndTheLogClearEmptiesTheLogEndHidesBothAndTheLogFileIsWritten()
 	{
 		string path = GameHost.NewDataPath();
-		TitleSteps.Boot(path);
+		GameHost.Boot(path);
 		Assert.Empty(GUI.Lines);
 
 		GameHost.Do("key End");

@@ -17,7 +17,7 @@ public class SettingsTests
 	static string OpenSettings(float bgm, float se, bool push)
 	{
 		string path = GameHost.NewDataPath();
-		TitleSteps.Boot(path);
+		GameHost.Boot(path);
 		SaveData.UserConfig conf = GameHost.Data.conf;
 		conf.volumeBgm = bgm;
 		conf.volumeSe = se;
@@ -109,7 +109,7 @@ public class SettingsTests
 		TitleSteps.FinishTutorial();
 		Assert.False(GameHost.Saved().game.gnm_tutorial);
 		Engine.Quit();
-		TitleSteps.Boot(path);
+		GameHost.Boot(path);
 		Assert.False(GameHost.Data.game.gnm_tutorial);
 		Assert.Equal(1, GameHost.Data.game.gnm_Lv);
 		GameHost.NoExceptions();

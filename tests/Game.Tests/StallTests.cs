@@ -15,19 +15,12 @@ public static class Farm
 	public static string Start()
 	{
 		string path = GameHost.NewDataPath();
-		Boot(path);
+		GameHost.Boot(path);
 		GameHost.Do("click Title(Clone)/btn_start");
 		GameHost.Run(2);
 		GameHost.Do("key Escape");
 		GameHost.Run(1);
 		return path;
-	}
-
-	/// <summary>Starts the program on that folder (GameHost.Boot sets the folder only after the boot has read the save).</summary>
-	public static void Boot(string path)
-	{
-		Engine.PersistentDataPath = path;
-		GameHost.Boot(path);
 	}
 
 	/// <summary>Puts the first item row (unit_0001) on stall 1 and closes the warehouse.</summary>

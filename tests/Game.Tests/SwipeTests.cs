@@ -87,7 +87,7 @@ public class SwipeTests
 		Assert.Equal(0, GameHost.Data.game.gnm_Ex);
 
 		GameHost.Saved();
-		Farm.Boot(path);
+		GameHost.Boot(path);
 		Assert.NotNull(GameHost.Find("Title(Clone)/btn_start"));
 		c = Assert.Single(Farm.Chars());
 		Farm.Swipe(c);

@@ -6,13 +6,6 @@ using Xunit;
 /// <summary>Steps shared by the title, settings and debug overlay tests (issues 7, 14, 18).</summary>
 static class TitleSteps
 {
-	/// <summary>Boots on that folder; the folder is set first, because the boot loads the save at once.</summary>
-	public static void Boot(string path)
-	{
-		Engine.PersistentDataPath = path;
-		GameHost.Boot(path);
-	}
-
 	public static void TapTitle()
 	{
 		GameHost.Do("click Title(Clone)/btn_start");
@@ -44,7 +37,7 @@ public class TitleTests
 	public void TitleTapOpensTheMenuTheWaitingStallsAndATutorialThatTheNextStartSkips()
 	{
 		string path = GameHost.NewDataPath();
-		TitleSteps.Boot(path);
+		GameHost.Boot(path);
 		TitleSteps.TapTitle();
 		Assert.Null(GameHost.Find("Title(Clone)"));
 		Assert.NotNull(GameHost.Find("MainMenu/btn_config"));
@@ -74,7 +67,7 @@ public class TitleTests
 		Assert.Equal(3, saved.game.userUnitData.Count(u => u.ofs >= 0));
 		Engine.Quit();
 
-		TitleSteps.Boot(path);
+		GameHost.Boot(path);
 		TitleSteps.TapTitle();
 		Assert.NotNull(GameHost.Find("MainMenu"));
 		Assert.Null(GameHost.Find("TutorialModal(Clone)"));

@@ -82,9 +82,7 @@ public static class Warehouse
 	/// <summary>A new game up to the open warehouse; <paramref name="before"/> edits the save before it opens.</summary>
 	public static void Open(Action before = null)
 	{
-		// The save is read while the program starts, before GameHost.Boot sets the data folder: set it first.
-		Engine.PersistentDataPath = GameHost.NewDataPath();
-		GameHost.Boot(Engine.PersistentDataPath);
+		GameHost.Boot(GameHost.NewDataPath());
 		GameHost.Do("click Title(Clone)/btn_start");
 		GameHost.Run(3);
 		foreach (string b in new[] { "BtnLayout_St/btn_next", "BtnLayout/btn_next", "BtnLayout_Last/btn_start" })

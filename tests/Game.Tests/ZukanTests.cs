@@ -6,17 +6,10 @@ using Xunit;
 /// <summary>Reaching the main menu as a player does, and reading the screen (used by the tests of issues 12, 13, 15).</summary>
 static class Play
 {
-	/// <summary>A fresh save: the title tapped and the tutorial closed, nothing open. The data folder is set
-	/// before the boot, as the player's start reads PlayerPrefs before GameHost.Boot sets it.</summary>
+	/// <summary>A fresh save: the title tapped and the tutorial closed, nothing open.</summary>
 	public static void ToMenu()
 	{
-		string path = GameHost.NewDataPath();
-		Engine.PersistentDataPath = path;
-		GameHost.Boot(path);
-		GameHost.Do("click Title(Clone)/btn_start");
-		GameHost.Run(2f);
-		GameHost.Do("key Escape");
-		GameHost.Run(1f);
+		Farm.Start();
 		Assert.False(ModalBase.IsOnModal());
 	}
 
