@@ -150,6 +150,7 @@ namespace UnityEngine
 	{
 		internal static void Simulate(float dt)
 		{
+			List<BoxCollider2D> walls = Colliders<BoxCollider2D>(~0);
 			foreach (GameObject go in Engine.SceneObjects())
 			{
 				if (!go.activeInHierarchy) continue;
@@ -158,39 +159,38 @@ namespace UnityEngine
 				body.velocity = body.velocity * (1f / (1f + dt * body.drag));
 				Vector3 p = go.transform.position;
 				CircleCollider2D circle = go.GetComponent<CircleCollider2D>();
-				if ((body.constraints & RigidbodyConstraints2D.FreezePositionX) == 0 && !Blocked(circle, new Vector2(p.x + body.velocity.x * dt, p.y))) p.x += body.velocity.x * dt;
-				if ((body.constraints & RigidbodyConstraints2D.FreezePositionY) == 0 && !Blocked(circle, new Vector2(p.x, p.y + body.velocity.y * dt))) p.y += body.velocity.y * dt;
+				if ((body.constraints & RigidbodyConstraints2D.FreezePositionX) == 0 && !Blocked(circle, new Vector2(p.x + body.velocity.x * dt, p.y), walls)) p.x += body.velocity.x * dt;
+				if ((body.constraints & RigidbodyConstraints2D.FreezePositionY) == 0 && !Blocked(circle, new Vector2(p.x, p.y + body.velocity.y * dt), walls)) p.y += body.velocity.y * dt;
 				go.transform.position = p;
 			}
 		}
 
-		static bool Blocked(CircleCollider2D circle, Vector2 to)
+		static bool Blocked(CircleCollider2D circle, Vector2 to, List<BoxCollider2D> walls)
 		{
 			if (circle == null) return false;
 			Vector2 from = circle.transform.position;
-			foreach (GameObject go in Engine.SceneObjects())
+			foreach (BoxCollider2D box in walls)
 			{
-				if (!go.activeInHierarchy) continue;
-				foreach (BoxCollider2D box in go.GetComponents<BoxCollider2D>())
-					if (box.enabled && box.Gap(to) < circle.WorldRadius && box.Gap(to) < box.Gap(from)) return true;
+				float gap = box.Gap(to);
+				if (gap < circle.WorldRadius && gap < box.Gap(from)) return true;
 			}
 			return false;
 		}
 
-		static List<CircleCollider2D> Colliders(int layerMask)
+		static List<T> Colliders<T>(int layerMask) where T : Collider2D
 		{
-			var list = new List<CircleCollider2D>();
+			var list = new List<T>();
 			foreach (GameObject go in Engine.SceneObjects())
 			{
 				if (!go.activeInHierarchy || (layerMask & (1 << go.layer)) == 0) continue;
-				foreach (CircleCollider2D c in go.GetComponents<CircleCollider2D>()) if (c.enabled) list.Add(c);
+				foreach (T c in go.GetComponents<T>()) if (c.enabled) list.Add(c);
 			}
 			return list;
 		}
 
 		public static Collider2D OverlapCircle(Vector2 point, float radius, int layerMask)
 		{
-			foreach (CircleCollider2D c in Colliders(layerMask))
+			foreach (CircleCollider2D c in Colliders<CircleCollider2D>(layerMask))
 				if (((Vector2)c.transform.position - point).magnitude <= c.WorldRadius + radius) return c;
 			return null;
 		}
@@ -199,7 +199,7 @@ namespace UnityEngine
 		{
 			Vector2 dir = direction.normalized;
 			var hits = new List<RaycastHit2D>();
-			foreach (CircleCollider2D c in Colliders(layerMask))
+			foreach (CircleCollider2D c in Colliders<CircleCollider2D>(layerMask))
 			{
 				Vector2 center = c.transform.position;
 				Vector2 rel = center - origin;

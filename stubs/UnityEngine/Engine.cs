@@ -5,7 +5,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.IO;
 using System.Reflection;
 
 namespace UnityEngine
@@ -36,9 +35,7 @@ namespace UnityEngine
 		public static GameObject Place(GameObject prefab, Transform parent, bool active)
 		{
 			var map = new Dictionary<Object, Object>();
-			GameObject clone = CloneTree(prefab, map);
-			foreach (var pair in map)
-				if (pair.Key is Component from && !(from is Transform)) Serialization.CopyFields(from, (Component)pair.Value, map);
+			GameObject clone = Copy(prefab, map);
 			clone.m_activeSelf = false;
 			if (parent != null) { clone.transform.m_parent = parent; parent.m_children.Add(clone.transform); }
 			clone.SetActive(active);
@@ -258,22 +255,20 @@ namespace UnityEngine
 		internal static void DestroyNow(Object obj)
 		{
 			if (obj == null) return;
-			if (obj is GameObject go) { DestroyTree(go, true); if (go.transform.m_parent != null) go.transform.m_parent.m_children.Remove(go.transform); }
+			if (obj is GameObject go) { DestroyTree(go); if (go.transform.m_parent != null) go.transform.m_parent.m_children.Remove(go.transform); }
 			else if (obj is Component c) DestroyComponent(c);
 			else obj.m_destroyed = true;
 		}
 
-		static void DestroyTree(GameObject go, bool disable)
+		static void DestroyTree(GameObject go)
 		{
 			if (go.m_destroyed) return;
 			bool active = go.activeInHierarchy;
 			foreach (Component c in go.m_components.ToArray())
-			{
-				if (c is Behaviour b && active && disable && b.m_awoken && b.enabled && !b.m_destroyed) SendMessage(c, "OnDisable");
-			}
+				if (c is Behaviour b && active && b.m_awoken && b.enabled && !b.m_destroyed) SendMessage(c, "OnDisable");
 			foreach (Component c in go.m_components.ToArray())
 				if (c.m_awoken && !c.m_destroyed) SendMessage(c, "OnDestroy");
-			foreach (Transform child in go.transform.m_children.ToArray()) DestroyTree(child.gameObject, disable);
+			foreach (Transform child in go.transform.m_children.ToArray()) DestroyTree(child.gameObject);
 			foreach (Component c in go.m_components) c.m_destroyed = true;
 			go.m_destroyed = true;
 			s_objects.Remove(go);
@@ -317,12 +312,19 @@ namespace UnityEngine
 				return copy;
 			}
 			var map = new Dictionary<Object, Object>();
-			GameObject clone = CloneTree(source, map);
-			foreach (var pair in map)
-				if (pair.Key is Component from && !(from is Transform)) Serialization.CopyFields(from, (Component)pair.Value, map);
+			GameObject clone = Copy(source, map);
 			clone.name = source.name + "(Clone)";
 			if (clone.m_activeSelf) Activate(clone);
 			return original is Component ? map[original] : clone;
+		}
+
+		/// <summary>Copies the tree and its components' serialized fields, references inside it remapped (no messages).</summary>
+		static GameObject Copy(GameObject source, Dictionary<Object, Object> map)
+		{
+			GameObject clone = CloneTree(source, map);
+			foreach (var pair in map)
+				if (pair.Key is Component from && !(from is Transform)) Serialization.CopyFields(from, pair.Value, map);
+			return clone;
 		}
 
 		static GameObject CloneTree(GameObject source, Dictionary<Object, Object> map)

@@ -98,13 +98,10 @@ namespace UnityEngine
 		}
 
 		//------------------------------------------------------ Instantiate
-		internal static void CopyFields(object from, object to, Dictionary<Object, Object> map)
+		internal static void CopyFields(object from, object to, Dictionary<Object, Object> map, int depth = 0)
 		{
 			foreach (FieldInfo f in SerializedFields(from.GetType()))
-			{
-				if (!Copyable(f.FieldType)) continue;
-				f.SetValue(to, CopyValue(f.GetValue(from), f.FieldType, map, 0));
-			}
+				if (Copyable(f.FieldType)) f.SetValue(to, CopyValue(f.GetValue(from), f.FieldType, map, depth));
 		}
 
 		static bool Copyable(Type t)
@@ -136,8 +133,7 @@ namespace UnityEngine
 				return copy;
 			}
 			object result = New(t);
-			foreach (FieldInfo f in SerializedFields(t))
-				if (Copyable(f.FieldType)) f.SetValue(result, CopyValue(f.GetValue(value), f.FieldType, map, depth + 1));
+			CopyFields(value, result, map, depth + 1);
 			return result;
 		}
 
