@@ -55,7 +55,7 @@ public class EventDelegate
 		if (target == null || string.IsNullOrEmpty(method)) return false;
 		if (mMethod != null && ReferenceEquals(mMethodTarget, target) && mMethodName == method) return true;
 
-		mMethod = FindMethod(target.GetType(), method);
+		mMethod = Engine.FindMethod(target.GetType(), method, -1);
 		mMethodTarget = target;
 		mMethodName = method;
 		if (mMethod == null)
@@ -71,18 +71,6 @@ public class EventDelegate
 		}
 		mParameters = ps;
 		return true;
-	}
-
-	internal static MethodInfo FindMethod(Type type, string name)
-	{
-		for (Type t = type; t != null; t = t.BaseType)
-		{
-			foreach (MethodInfo m in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-			{
-				if (m.Name == name) return m;
-			}
-		}
-		return null;
 	}
 
 	public bool Execute()

@@ -176,7 +176,7 @@ public class iTween : MonoBehaviour
 		foreach (MonoBehaviour mb in receiver.GetComponents<MonoBehaviour>())
 		{
 			if (mb == null) continue;
-			MethodInfo m = EventDelegate.FindMethod(mb.GetType(), name);
+			MethodInfo m = Engine.FindMethod(mb.GetType(), name, -1);
 			if (m == null) continue;
 			EventDelegate.Invoke(m, mb, m.GetParameters().Length == 0 ? null : new object[] { value });
 		}

@@ -152,7 +152,9 @@ namespace UnityEngine
 		}
 
 		//------------------------------------------------------ messages
-		internal static MethodInfo FindMethod(Type type, string name, int argc)
+		/// <summary>The most-derived method of that name (any argument count when argc is -1), private ones too;
+		/// also how NGUI's event delegates and iTween's callbacks find theirs.</summary>
+		public static MethodInfo FindMethod(Type type, string name, int argc)
 		{
 			string key = type.AssemblyQualifiedName + ":" + name + ":" + argc;
 			if (s_methods.TryGetValue(key, out MethodInfo found)) return found;
