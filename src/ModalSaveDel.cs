@@ -14,6 +14,7 @@ public class ModalSaveDel : ModalBase {
         GO.UD.SetInitData();
         GO.UD.SaveVersion();
         GO.GC.GnmDataInit();
+        SingletonMonoBehaviour<ShadowManager>.Instance.AllClear();
         GO.IsTitleDisp = false;
         GO.ChangeScene("SceneStart", null);
         base.OnClose();

@@ -72,6 +72,12 @@ public class ModalWarehouse : ModalScrollView
 		}
 	}
 
+	public override void OnClose()
+	{
+		if( GlobalObjects.Instance.GC.CheckRewardYataiPut() ) { return; }	// 広告報酬の屋台設置待ちは閉じない
+		base.OnClose();
+	}
+
 	/// <summary> 既存のアイテムを取得済み状態で再描画 </summary>
 	public void UpdateMenu()
 	{

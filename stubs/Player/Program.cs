@@ -80,6 +80,15 @@ public static class Player
 	}
 
 	/// <summary>Carries out one command and answers what it prints.</summary>
+	/// <summary>As NGUI's touch: the modal back area, just under the top modal, covers every panel below it.</summary>
+	static bool UnderModalBack(GameObject go)
+	{
+		GameObject back = Engine.FindPath("Back(Clone)");
+		for (Transform t = go.transform; back != null && t != null; t = t.parent)
+			if (t.GetComponent<UIPanel>() != null) return t.GetComponent<UIPanel>().depth <= back.GetComponent<UIPanel>().depth;
+		return false;
+	}
+
 	public static string Command(string line)
 	{
 		string[] w = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
@@ -94,6 +103,7 @@ public static class Player
 			{
 				string path = line.Trim().Substring(6).Trim();
 				GameObject go = Engine.FindPath(path);
+				if (go != null && UnderModalBack(go)) return "click: under the modal back at " + path + "\n";
 				if (go != null)
 				{
 					Engine.SendMessage(go, "OnPress", true);

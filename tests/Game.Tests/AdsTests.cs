@@ -41,13 +41,32 @@ public class AdsTests
 	}
 
 	[Fact]
+	public void TheWarehouseClosedRightAfterTheAdStaysUntilTheStallIsPut()
+	{
+		Warehouse.Open();
+		Warehouse.Put("unit_0018");
+		GameHost.Do(Yes);
+		for (int i = 0; i < 60 && !GameHost.GO.GC.CheckRewardYataiPut(); i++) GameHost.Do("wait 0.03");
+		Assert.Equal("", GameHost.Do("click WarehouseModal00(Clone)/Base/btn_close"));
+		GameHost.Run(2);
+		Assert.NotNull(GameHost.Find("WarehouseModal00(Clone)"));
+		Assert.NotNull(GameHost.Find("FarmBg/L_005_0067(Clone)"));
+		GameHost.Data.game.userYataiData[6].nextUpTime = GameUtility.getNowUT() - 1;
+		GameHost.Run(2);
+		Assert.NotEmpty(Farm.Chars());
+		GameHost.NoExceptions();
+	}
+
+	[Fact]
 	public void CatchingTheTroupeAndWatchingAddsCharactersAtEveryStall()
 	{
 		Warehouse.Open();
 		Warehouse.Put("unit_0001");
 		GameHost.Do("click GnmInfoModal(Clone)/Base/BtnLayout1L(013)/btn_ok");
+		GameHost.Run(1);
 		Offer(Yes);
 		GameHost.Do("click GnmInfoModal(Clone)/Base/BtnLayout1L(013)/btn_ok");
+		GameHost.Run(1);
 		GameHost.Do("click WarehouseModal00(Clone)/Base/btn_close");
 		GameHost.Run(2);
 		// Stall 1 stays open but calls no one meanwhile, so the farm stays under the placement cap whatever the clock.

@@ -1,3 +1,4 @@
+using System.Linq;
 using Game;
 using UnityEngine;
 using Xunit;
@@ -106,6 +107,9 @@ public class SettingsTests
 
 		// 削除後のセーブで進めた分(チュートリアル済み)が次の起動に残る
 		TitleSteps.TapTitle();
+		// 前の農場の影は残らず、農場のユニットひとつに影ひとつ
+		Assert.Equal(3, GameHost.Find("FarmBg").transform.Cast<Transform>().Count(t => t.GetComponent<Unit>() != null));
+		Assert.Equal(3, GameHost.Find("GlobalObjects(Clone)/ShadowManager").transform.childCount);
 		TitleSteps.FinishTutorial();
 		Assert.False(GameHost.Saved().game.gnm_tutorial);
 		Engine.Quit();
