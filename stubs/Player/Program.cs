@@ -79,7 +79,6 @@ public static class Player
 		s_clock.Restart();
 	}
 
-	/// <summary>Carries out one command and answers what it prints.</summary>
 	/// <summary>As NGUI's touch: the modal back area, just under the top modal, covers every panel below it.</summary>
 	static bool UnderModalBack(GameObject go)
 	{
@@ -89,70 +88,75 @@ public static class Player
 		return false;
 	}
 
+	/// <summary>Carries out one command and answers what it prints.</summary>
 	public static string Command(string line)
 	{
 		string[] w = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
 		if (w.Length == 0) return "";
 		var inv = CultureInfo.InvariantCulture;
-		switch (w[0])
+		// A command with missing or bad arguments is answered as an unknown one.
+		try
 		{
-			case "wait":
-				for (int n = (int)Math.Round(float.Parse(w[1], inv) / Engine.FrameTime); n > 0 && !Engine.QuitRequested; n--) Frame();
-				return "";
-			case "click":
+			switch (w[0])
 			{
-				string path = line.Trim().Substring(6).Trim();
-				GameObject go = Engine.FindPath(path);
-				if (go != null && UnderModalBack(go)) return "click: under the modal back at " + path + "\n";
-				if (go != null)
+				case "wait":
+					for (int n = (int)Math.Round(float.Parse(w[1], inv) / Engine.FrameTime); n > 0 && !Engine.QuitRequested; n--) Frame();
+					return "";
+				case "click":
 				{
-					Engine.SendMessage(go, "OnPress", true);
-					Engine.SendMessage(go, "OnClick");
-					Engine.SendMessage(go, "OnPress", false);
-				}
-				else if (GUI.Lines.Contains("[" + path + "]")) GUI.Click(path);
-				else return "click: nothing active at " + path + "\n";
-				Frame();
-				return "";
-			}
-			case "touch":
-				Input.SetPointer(new Vector3(float.Parse(w[1], inv), float.Parse(w[2], inv), 0f), true);
-				Frame();
-				Input.SetPointer(Input.mousePosition, false);
-				Frame();
-				return "";
-			case "drag":
-			{
-				Vector3 from = new Vector3(float.Parse(w[1], inv), float.Parse(w[2], inv), 0f);
-				Vector3 to = new Vector3(float.Parse(w[3], inv), float.Parse(w[4], inv), 0f);
-				for (int i = 0; i <= 10; i++)
-				{
-					Input.SetPointer(from + (to - from) * (i / 10f), true);
+					string path = line.Trim().Substring(6).Trim();
+					GameObject go = Engine.FindPath(path);
+					if (go != null && UnderModalBack(go)) return "click: under the modal back at " + path + "\n";
+					if (go != null)
+					{
+						Engine.SendMessage(go, "OnPress", true);
+						Engine.SendMessage(go, "OnClick");
+						Engine.SendMessage(go, "OnPress", false);
+					}
+					else if (GUI.Lines.Contains("[" + path + "]")) GUI.Click(path);
+					else return "click: nothing active at " + path + "\n";
 					Frame();
+					return "";
 				}
-				Input.SetPointer(to, false);
-				Frame();
-				return "";
+				case "touch":
+					Input.SetPointer(new Vector3(float.Parse(w[1], inv), float.Parse(w[2], inv), 0f), true);
+					Frame();
+					Input.SetPointer(Input.mousePosition, false);
+					Frame();
+					return "";
+				case "drag":
+				{
+					Vector3 from = new Vector3(float.Parse(w[1], inv), float.Parse(w[2], inv), 0f);
+					Vector3 to = new Vector3(float.Parse(w[3], inv), float.Parse(w[4], inv), 0f);
+					for (int i = 0; i <= 10; i++)
+					{
+						Input.SetPointer(from + (to - from) * (i / 10f), true);
+						Frame();
+					}
+					Input.SetPointer(to, false);
+					Frame();
+					return "";
+				}
+				case "key":
+					Input.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), w[1], true));
+					Frame();
+					return "";
+				case "pause":
+					Engine.Pause(true);
+					return "";
+				case "resume":
+					Engine.Pause(false);
+					Frame();
+					return "";
+				case "show":
+					return Show();
+				case "quit":
+					Application.Quit();
+					return "";
 			}
-			case "key":
-				Input.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), w[1], true));
-				Frame();
-				return "";
-			case "pause":
-				Engine.Pause(true);
-				return "";
-			case "resume":
-				Engine.Pause(false);
-				Frame();
-				return "";
-			case "show":
-				return Show();
-			case "quit":
-				Application.Quit();
-				return "";
-			default:
-				return "unknown command: " + w[0] + "\n";
 		}
+		catch (Exception e) when (e is IndexOutOfRangeException || e is FormatException || e is ArgumentException) { }
+		return "unknown command: " + w[0] + "\n";
 	}
 
 	/// <summary>The screen: the active objects with their screen positions, label texts, toggles, sliders,

@@ -1,5 +1,4 @@
-// Stand-in for NGUI's UISprite: a widget holding the name of its sprite.
+// Stand-in for NGUI's UISprite: a widget (the sprite itself is not kept, as nothing is drawn).
 public class UISprite : UIWidget
 {
-	public string spriteName = "";
 }

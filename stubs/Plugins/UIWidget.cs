@@ -1,12 +1,11 @@
-// Stand-in for NGUI's UIWidget: holds colour (alpha is its a), depth, size and pivot.
+// Stand-in for NGUI's UIWidget: holds colour (alpha is its a), size and pivot.
 using UnityEngine;
 
 public class UIWidget : UIRect
 {
-	public enum Pivot { TopLeft, Top, TopRight, Left, Center, Right, BottomLeft, Bottom, BottomRight }
+	public enum Pivot { Top, Center, Right }
 
 	public Color color = new Color(1f, 1f, 1f, 1f);
-	public int depth;
 	public int width = 100;
 	public int height = 100;
 	public Pivot pivot = Pivot.Center;

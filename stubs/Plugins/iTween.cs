@@ -9,7 +9,7 @@ using UnityEngine;
 
 public class iTween : MonoBehaviour
 {
-	public enum EaseType { linear, easeInQuad, easeOutQuad, easeInOutQuad, easeOutExpo, easeInBack, easeOutBack, easeOutElastic }
+	public enum EaseType { easeOutExpo, easeInBack, easeOutBack, easeOutElastic }
 
 	enum Kind { Value, Move, Scale }
 
@@ -166,14 +166,12 @@ public class iTween : MonoBehaviour
 		}
 	}
 
-	// Calls the method named by args[key] on every component of args[key + "target"] (default: this
-	// object) that has it, private ones too, passing value when the method takes a parameter.
+	// Calls the method named by args[key] on every component of this object that has it, private ones
+	// too, passing value when the method takes a parameter.
 	void _Call(string key, object value)
 	{
-		if (!mArgs.TryGetValue(key, out object nameObj) || !(nameObj is string name)) return;
-		GameObject receiver = mArgs.TryGetValue(key + "target", out object go) && go is GameObject ? (GameObject)go : gameObject;
-		if (receiver == null) return;
-		foreach (MonoBehaviour mb in receiver.GetComponents<MonoBehaviour>())
+		if (!mArgs.TryGetValue(key, out object nameObj) || !(nameObj is string name) || gameObject == null) return;
+		foreach (MonoBehaviour mb in GetComponents<MonoBehaviour>())
 		{
 			if (mb == null) continue;
 			MethodInfo m = Engine.FindMethod(mb.GetType(), name, -1);
@@ -187,10 +185,6 @@ public class iTween : MonoBehaviour
 		const float s = 1.70158f;
 		switch (type)
 		{
-		case EaseType.linear: return t;
-		case EaseType.easeInQuad: return t * t;
-		case EaseType.easeOutQuad: return t * (2f - t);
-		case EaseType.easeInOutQuad: return t < 0.5f ? 2f * t * t : 1f - 2f * (1f - t) * (1f - t);
 		case EaseType.easeInBack: return t * t * ((s + 1f) * t - s);
 		case EaseType.easeOutBack: t -= 1f; return t * t * ((s + 1f) * t + s) + 1f;
 		case EaseType.easeOutElastic:

@@ -80,10 +80,8 @@ namespace UnityEngine
 	{
 		public float volume = 1f;
 		public AudioClip clip { get; set; }
-		/// <summary>Names of the clips played, in order (the stand-in's record of the sound).</summary>
-		public readonly List<string> played = new List<string>();
-		public void Play() { if (clip != null) played.Add(clip.name); }
-		public void PlayOneShot(AudioClip clip) { if (clip != null) played.Add(clip.name); }
+		public void Play() { }
+		public void PlayOneShot(AudioClip clip) { }
 	}
 
 	public sealed class Animator : Behaviour
@@ -116,7 +114,7 @@ namespace UnityEngine
 	}
 
 	[Flags]
-	public enum RigidbodyConstraints2D { None = 0, FreezePositionX = 1, FreezePositionY = 2, FreezeRotation = 4, FreezePosition = 3, FreezeAll = 7 }
+	public enum RigidbodyConstraints2D { FreezePositionX = 1, FreezePositionY = 2, FreezeRotation = 4 }
 
 	/// <summary>A static wall: bodies with a circle collider do not move into it.</summary>
 	public sealed class BoxCollider2D : Collider2D

@@ -305,7 +305,7 @@ namespace UnityEngine
 		//------------------------------------------------------ Instantiate
 		internal static Object Clone(Object original)
 		{
-			if (original == null) throw new ArgumentException("The Object you want to instantiate is null.");
+			if (original == null) throw new ArgumentException("Instantiate: there is nothing to copy (null)");
 			GameObject source = original is Component oc ? oc.gameObject : original as GameObject;
 			if (source == null)
 			{

@@ -1,5 +1,5 @@
 // Stand-in for Unity's value types and math helpers: Vector2, Vector3, Quaternion, Color, Rect, Mathf, Random and
-// LayerMask (the layers the game names: Default, UI and ITEM).
+// LayerMask (the layers the game names: UI and ITEM, at Unity's numbers 5 and 8).
 using System;
 
 namespace UnityEngine
@@ -95,7 +95,7 @@ namespace UnityEngine
 
 	public struct LayerMask
 	{
-		static readonly string[] s_names = { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI", "", "", "ITEM" };
+		static readonly string[] s_names = { "", "", "", "", "", "UI", "", "", "ITEM" };
 		public static int NameToLayer(string layerName) { return Array.IndexOf(s_names, layerName); }
 		public static int GetMask(params string[] layerNames)
 		{

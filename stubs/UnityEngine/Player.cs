@@ -21,7 +21,7 @@ namespace UnityEngine
 		public static float realtimeSinceStartup { get { return (float)s_clock.Elapsed.TotalSeconds; } }
 	}
 
-	public enum KeyCode { None = 0, Backspace = 8, Return = 13, Escape = 27, Space = 32, Home = 278, End = 279 }
+	public enum KeyCode { Escape = 27, End = 279 }
 
 	public class Gyroscope
 	{
@@ -33,7 +33,7 @@ namespace UnityEngine
 	{
 		static readonly HashSet<KeyCode> s_held = new HashSet<KeyCode>();
 		static readonly HashSet<KeyCode> s_down = new HashSet<KeyCode>();
-		static bool s_mouseHeld, s_mouseDown, s_mouseUp;
+		static bool s_mouseHeld, s_mouseDown;
 		static readonly Gyroscope s_gyro = new Gyroscope();
 
 		public static Gyroscope gyro { get { return s_gyro; } }
@@ -42,7 +42,6 @@ namespace UnityEngine
 		public static bool GetKeyDown(KeyCode key) { return s_down.Contains(key); }
 		public static bool GetMouseButton(int button) { return button == 0 && s_mouseHeld; }
 		public static bool GetMouseButtonDown(int button) { return button == 0 && s_mouseDown; }
-		public static bool GetMouseButtonUp(int button) { return button == 0 && s_mouseUp; }
 
 		/// <summary>Host: the key is pressed for the next frame.</summary>
 		public static void PressKey(KeyCode key) { s_held.Add(key); s_down.Add(key); }
@@ -50,12 +49,11 @@ namespace UnityEngine
 		public static void SetPointer(Vector3 position, bool held)
 		{
 			s_mouseDown = held && !s_mouseHeld;
-			s_mouseUp = !held && s_mouseHeld;
 			s_mouseHeld = held;
 			mousePosition = position;
 		}
 
-		internal static void EndFrame() { s_held.Clear(); s_down.Clear(); s_mouseDown = false; s_mouseUp = false; }
+		internal static void EndFrame() { s_held.Clear(); s_down.Clear(); s_mouseDown = false; }
 		internal static void Clear() { EndFrame(); s_mouseHeld = false; mousePosition = Vector3.zero; s_gyro.gravity = Vector3.zero; }
 	}
 

@@ -64,7 +64,7 @@ namespace UnityEngine.Advertisements
 
 namespace UnityEngine.Analytics
 {
-	public enum AnalyticsResult { Ok, NotInitialized, AnalyticsDisabled, TooManyItems, SizeLimitReached, TooManyRequests, InvalidData, UnsupportedPlatform }
+	public enum AnalyticsResult { Ok }
 
 	public static class Analytics
 	{
