@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using System.Reflection;
 using Game;
-using UnityEngine;
 using UnityEngine.Advertisements;
 using Xunit;
 
@@ -12,14 +11,13 @@ public class AdsTests
 	const string Yes = "click WarningModal01(Clone)/Base/BtnLayout2L(014)/btn_yes";
 	const string No = "click WarningModal01(Clone)/Base/BtnLayout2L(014)/btn_no";
 
-	static string WarningText { get { return GameHost.Find("WarningModal01(Clone)/Base/tx_text").GetComponent<UILabel>().text; } }
-	static string Msg(string key) { return GameHost.GO.MsgMaster.GetText(key); }
+	static string WarningText { get { return Farm.Text("WarningModal01(Clone)/Base/tx_text"); } }
 
 	/// <summary>Taps the special stall's put button, then answers the offer.</summary>
 	static void Offer(string answer)
 	{
 		Warehouse.Put("unit_0018");
-		Assert.Contains(Msg("KEY_Gnm_AdsItem"), WarningText);
+		Assert.Contains(Farm.Msg("KEY_Gnm_AdsItem"), WarningText);
 		Assert.Equal("", GameHost.Do(answer));
 		GameHost.Run(2);
 	}
@@ -29,7 +27,7 @@ public class AdsTests
 	{
 		Warehouse.Open();
 		Offer(Yes);
-		Assert.Contains("ごちそう", GameHost.Find("GnmInfoModal(Clone)/Base/tx_info_top_#442200").GetComponent<UILabel>().text);
+		Assert.Contains("ごちそう", Farm.Text("GnmInfoModal(Clone)/Base/tx_info_top_#442200"));
 		Assert.NotNull(GameHost.Find("FarmBg/L_005_0067(Clone)"));
 		Assert.Equal("[FF2600]時間経過で再入荷　", Warehouse.Label("unit_0018", "tx_gnm_item_have"));
 		SaveData saved = GameHost.Saved();
@@ -62,11 +60,9 @@ public class AdsTests
 	{
 		Warehouse.Open();
 		Warehouse.Put("unit_0001");
-		GameHost.Do("click GnmInfoModal(Clone)/Base/BtnLayout1L(013)/btn_ok");
-		GameHost.Run(1);
+		Farm.Click("GnmInfoModal(Clone)/Base/BtnLayout1L(013)/btn_ok", 1);
 		Offer(Yes);
-		GameHost.Do("click GnmInfoModal(Clone)/Base/BtnLayout1L(013)/btn_ok");
-		GameHost.Run(1);
+		Farm.Click("GnmInfoModal(Clone)/Base/BtnLayout1L(013)/btn_ok", 1);
 		GameHost.Do("click WarehouseModal00(Clone)/Base/btn_close");
 		GameHost.Run(2);
 		// Stall 1 stays open but calls no one meanwhile, so the farm stays under the placement cap whatever the clock.
@@ -81,10 +77,9 @@ public class AdsTests
 			GameHost.Do("click GnmInfoModal(Clone)/Base/BtnLayout1L(013)/btn_ok");
 			GameHost.Do("click GnmMsgModal(Clone)/Base/btn_ok");
 			GameHost.Run(1);
-			Swipe("FarmBg/unit_0053(Clone)");
-			Swipe("FarmBg/unit_0032(Clone)");
+			foreach (Unit u in Farm.Chars().Where(u => u.name == "unit_0053(Clone)" || u.name == "unit_0032(Clone)")) Farm.Swipe(u);
 		}
-		Assert.Contains(Msg("KEY_Gnm_AdsCheck"), WarningText);
+		Assert.Contains(Farm.Msg("KEY_Gnm_AdsCheck"), WarningText);
 		GameHost.Run(1);
 
 		foreach (int s in new[] { 1, 6 }) GameHost.Data.game.userYataiData[s].nextUpTime = GameUtility.getNowUT() + 60;
@@ -95,14 +90,6 @@ public class AdsTests
 		Assert.InRange(Characters() - before, 12, 15);
 		Assert.Equal(2, GameHost.Data.conf.adsTodayPlayCount);
 		GameHost.NoExceptions();
-	}
-
-	static void Swipe(string path)
-	{
-		GameObject unit = GameHost.Find(path);
-		if (unit == null) return;
-		Vector3 p = GameObject.Find("Main Camera").GetComponent<Camera>().WorldToScreenPoint(unit.transform.position);
-		GameHost.Do(string.Format(System.Globalization.CultureInfo.InvariantCulture, "drag {0} {1} {2} {1}", p.x - 40, p.y, p.x + 40));
 	}
 
 	static int Characters() { return GameHost.Data.game.userUnitData.Count(d => d.ofs >= 0); }
@@ -127,11 +114,10 @@ public class AdsTests
 		long today = GameUtility.dateTimeToUnixTime(DateTime.Today.ToUniversalTime());
 		Warehouse.Open(() => { GameHost.Data.conf.adsLastCheckTime = today; GameHost.Data.conf.adsTodayPlayCount = 21; });
 		Offer(Yes);
-		Assert.Contains(Msg("KEY_warning18"), WarningText);
+		Assert.Contains(Farm.Msg("KEY_warning18"), WarningText);
 		Assert.Equal("unit_ID_empty", GameHost.Data.game.userYataiData[6].unitId);
 		Assert.Equal(21, GameHost.Data.conf.adsTodayPlayCount);
-		GameHost.Do("click WarningModal01(Clone)/Base/BtnLayout1L(013)/btn_ok");
-		GameHost.Run(1);
+		Farm.Click("WarningModal01(Clone)/Base/BtnLayout1L(013)/btn_ok", 1);
 
 		GameHost.Data.conf.adsLastCheckTime = today - 86400;
 		Offer(Yes);
@@ -149,10 +135,9 @@ public class AdsTests
 		ready.SetValue(null, false);
 		try { Offer(Yes); }
 		finally { ready.SetValue(null, true); }
-		Assert.Contains(Msg("KEY_warning12"), WarningText);
+		Assert.Contains(Farm.Msg("KEY_warning12"), WarningText);
 		Assert.Equal(0, GameHost.Data.conf.adsTodayPlayCount);
-		GameHost.Do("click WarningModal01(Clone)/Base/BtnLayout1L(013)/btn_ok");
-		GameHost.Run(1);
+		Farm.Click("WarningModal01(Clone)/Base/BtnLayout1L(013)/btn_ok", 1);
 		Warehouse.Put("unit_0001");
 		Assert.Equal("unit_0001", GameHost.Data.game.userYataiData[1].unitId);
 		GameHost.NoExceptions();

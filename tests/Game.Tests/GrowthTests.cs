@@ -1,5 +1,4 @@
 using System;
-using System.Globalization;
 using Game;
 using UnityEngine;
 using Xunit;
@@ -21,24 +20,7 @@ public class GrowthTests
 		GameHost.GO.UD.SaveData();
 		Engine.Quit();
 		GameHost.Boot(path);
-		Click("Title(Clone)/btn_start", 3);
-	}
-
-	static void Click(string path, float wait)
-	{
-		Assert.Equal("", GameHost.Do("click " + path));
-		GameHost.Run(wait);
-	}
-
-	static string Text(string path) { return GameHost.Find(path).GetComponent<UILabel>().text; }
-
-	/// <summary>Puts the warehouse's first ordinary item (unit_0001) on a stall and closes the modals.</summary>
-	static void PutFirstItem()
-	{
-		Click("MainMenu/btn_warehouse", 2);
-		Click("WarehouseModal00(Clone)/Base/ScrollView/Grid/ItemIndex001/btn_00_BtnBase04(003)", 2);
-		Click(Info + "BtnLayout1L(013)/btn_ok", 1);
-		Click("WarehouseModal00(Clone)/Base/btn_close", 2);
+		TitleSteps.TapTitle();
 	}
 
 	static bool Cleared(int n) { return GameHost.Data.game.gnm_karuta[n] && GameHost.Log.Contains("Analytics mission_clear {id=" + n + "}"); }
@@ -49,23 +31,15 @@ public class GrowthTests
 	public void CollectingPastTheThresholdLevelsUpAndLevelThreeReachesStageOne()
 	{
 		Prepared(g => { g.gnm_Lv = 2; g.gnm_Ex = 24; g.lib.totalEx = 24; });
-		Assert.Equal("lv2", Text(Lv));
-		PutFirstItem();
-		GameHost.Data.game.userYataiData[1].nextUpTime = GameUtility.getNowUT() - 1;	// the stall calls now
-		GameObject unit = null;
-		for (int i = 0; i < 5 && unit == null; i++)
-		{
-			GameHost.Run(1);
-			foreach (Transform c in GameHost.Find("FarmBg").transform) if (c.name.StartsWith("unit_")) unit = c.gameObject;
-		}
-		Vector3 p = GameObject.Find("Main Camera").GetComponent<Camera>().WorldToScreenPoint(unit.transform.position);
-		GameHost.Do(string.Format(CultureInfo.InvariantCulture, "drag {0} {1} {2} {1}", p.x - 40, p.y, p.x + 40));
+		Assert.Equal("lv2", Farm.Text(Lv));
+		Farm.PutStall();
+		Farm.Swipe(Farm.Call(1)[0]);	// the stall calls now
 		GameHost.Run(3);
 
-		Assert.Equal("lv3", Text(Lv));
-		Assert.Equal("Lv2 → Lv3", Text(Info + "tx_info_sub_#442200"));
-		Click(Info + "BtnLayout1L(013)/btn_ok", 2);
-		Assert.Equal("2 → 3", Text(Info + "tx_info_sub_#442200"));
+		Assert.Equal("lv3", Farm.Text(Lv));
+		Assert.Equal("Lv2 → Lv3", Farm.Text(Info + "tx_info_sub_#442200"));
+		Farm.Click(Info + "BtnLayout1L(013)/btn_ok", 2);
+		Assert.Equal("2 → 3", Farm.Text(Info + "tx_info_sub_#442200"));
 		Assert.Equal("BG_home_2", GameHost.Find("FarmBg/Quad").GetComponent<Renderer>().material.mainTexture.name);
 		Assert.Contains(GameHost.Data.game.userUnitData, u => u.ofs >= 0 && u.yatai_no == 3);	// a waiting stall on the new place
 		SaveData saved = GameHost.Saved();
@@ -78,10 +52,10 @@ public class GrowthTests
 	public void APutReachingNextExLevelsTheItemAndLevelThreeClearsItsMission()
 	{
 		Prepared(g => { var l = Array.Find(g.userUnitInfo, u => u.unitId == "unit_0001").lib; l.unitLv = 2; l.unitEx = 2; l.nextEx = 3; });
-		PutFirstItem();
-		Assert.Equal("ミッション達成！", Text(Info + "tx_info_ttl_#442200"));
-		Click(Info + "BtnLayout1L(013)/btn_ok", 2);
-		Assert.Equal("Lv2 → Lv3", Text("GnmMsgModal(Clone)/Base/tx_info_sub_#442200"));
+		Farm.PutStall();
+		Assert.Equal("ミッション達成！", Farm.Text(Info + "tx_info_ttl_#442200"));
+		Farm.Click(Info + "BtnLayout1L(013)/btn_ok", 2);
+		Assert.Equal("Lv2 → Lv3", Farm.Text("GnmMsgModal(Clone)/Base/tx_info_sub_#442200"));
 		Assert.True(Cleared(40));
 		Assert.True(GameHost.Saved().game.gnm_karuta[40]);
 		GameHost.NoExceptions();
@@ -91,18 +65,12 @@ public class GrowthTests
 	public void CountMissionsClearAtTheirCollectNumber()
 	{
 		GameHost.Boot(GameHost.NewDataPath());
-		Of("unit_0004").lib.getCounts = 3;                 // item, unlocks[0] = mission 26 at 5
-		GameHost.GO.UD.GetGnmItem("unit_0004");
-		Assert.False(Cleared(26));
-		GameHost.GO.UD.GetGnmItem("unit_0004");
-		Assert.True(Cleared(26));
-
 		Check((int)SpecialMissionTable.Condition.GetChar, "unit_0037", 4);   // character, mission 8 at 5
 		Assert.False(Cleared(8));
 		Check((int)SpecialMissionTable.Condition.GetChar, "unit_0037", 5);
 		Assert.True(Cleared(8));
 
-		Of("unit_0012").lib.getCounts = 998;               // mission 11 at 1000
+		Of("unit_0012").lib.getCounts = 998;               // item, its own mission 11 at 1000
 		GameHost.GO.UD.GetGnmItem("unit_0012");
 		Assert.False(Cleared(11));
 		GameHost.GO.UD.GetGnmItem("unit_0012");

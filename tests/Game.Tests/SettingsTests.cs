@@ -34,7 +34,7 @@ public class SettingsTests
 	public void SettingsShowTheSavedValuesFollowPlusAndMinusReplayTheTutorialAndAreSavedOnClose()
 	{
 		OpenSettings(0.5f, 0.3f, false);
-		Assert.Equal(GameHost.GO.MsgMaster.GetText("KEY_settings02"), GameHost.Find(Cfg + "tx_bgm_#442200(004)").GetComponent<UILabel>().text);
+		Assert.Equal(Farm.Msg("KEY_settings02"), Farm.Text(Cfg + "tx_bgm_#442200(004)"));
 		Assert.Equal(0.5f, Slider(BgmSlider), 3);
 		Assert.Equal(0.3f, Slider(SeSlider), 3);
 		Assert.False(GameHost.Find(Toggle).GetComponent<UIToggle>().value);
@@ -103,7 +103,7 @@ public class SettingsTests
 		Assert.NotNull(GameHost.Find("Title(Clone)/btn_start"));
 		Assert.Null(GameHost.Find("ConfigModal00(Clone)"));
 		Assert.Equal(1, GameHost.Data.game.gnm_Lv);
-		Assert.Equal("lv1", GameHost.Find("UI Root/MainHeader/Header/BaitGauge(003)/txg_CmnFontA00_ac(004)").GetComponent<UILabel>().text);
+		Assert.Equal("lv1", Farm.Text("UI Root/MainHeader/Header/BaitGauge(003)/txg_CmnFontA00_ac(004)"));
 
 		// 削除後のセーブで進めた分(チュートリアル済み)が次の起動に残る
 		TitleSteps.TapTitle();

@@ -5,35 +5,31 @@ using Game;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Plays the farm as the host does: to the main menu, a stall put from the warehouse, swipes.</summary>
+/// <summary>Plays the farm as the host does: to the main menu, a stall put from the warehouse, swipes, taps; reads the screen.</summary>
 public static class Farm
 {
 	public static long Now { get { return GameUtility.getNowUT(); } }
 	public static SaveData.UserYataiData Stall1 { get { return GameHost.Data.game.userYataiData[1]; } }
 
-	/// <summary>A first start, the title tapped and the tutorial closed.</summary>
+	/// <summary>A first start, the title tapped and the tutorial closed, nothing open.</summary>
 	public static string Start()
 	{
 		string path = GameHost.NewDataPath();
 		GameHost.Boot(path);
-		GameHost.Do("click Title(Clone)/btn_start");
-		GameHost.Run(2);
+		TitleSteps.TapTitle();
 		GameHost.Do("key Escape");
 		GameHost.Run(1);
+		Assert.False(ModalBase.IsOnModal());
 		return path;
 	}
 
 	/// <summary>Puts the first item row (unit_0001) on stall 1 and closes the warehouse.</summary>
 	public static void PutStall()
 	{
-		GameHost.Do("click MainMenu/btn_warehouse");
-		GameHost.Run(2);
-		GameHost.Do("click WarehouseModal00(Clone)/Base/ScrollView/Grid/ItemIndex001/btn_00_BtnBase04(003)");
-		GameHost.Run(2);
-		GameHost.Do("click GnmInfoModal(Clone)/Base/BtnLayout1L(013)/btn_ok");
-		GameHost.Run(1);
-		GameHost.Do("click WarehouseModal00(Clone)/Base/btn_close");
-		GameHost.Run(1);
+		Click("MainMenu/btn_warehouse", 2);
+		Warehouse.Put("unit_0001");
+		Click("GnmInfoModal(Clone)/Base/BtnLayout1L(013)/btn_ok", 1);
+		Click("WarehouseModal00(Clone)/Base/btn_close", 1);
 	}
 
 	/// <summary>Stall 1's next call is made due so many seconds ago, and a tick runs.</summary>
@@ -59,7 +55,16 @@ public static class Farm
 	}
 
 	public static int Alive(SaveData data) { return data.game.userUnitInfo.Where(i => i.unit_type == 1).Sum(i => i.aliveCount); }
+
+	public static void Click(string path, float seconds = 0.6f)
+	{
+		Assert.Equal("", GameHost.Do("click " + path));
+		GameHost.Run(seconds);
+	}
+
 	public static string Text(string path) { return GameHost.Find(path).GetComponent<UILabel>().text; }
+	public static bool Shown(string path) { return GameHost.Find(path) != null; }
+	public static string Msg(string key) { return GameHost.GO.MsgMaster.GetText(key); }
 }
 
 /// <summary>Stalls at work (issue 9): calling characters, their life on the farm, closing, the time-out of all.</summary>

@@ -3,7 +3,7 @@ using Game;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Steps shared by the title, settings and debug overlay tests (issues 7, 14, 18).</summary>
+/// <summary>Steps shared by the title and settings tests and Farm (issues 7, 14).</summary>
 static class TitleSteps
 {
 	public static void TapTitle()

@@ -18,8 +18,8 @@ public class WarehouseTests
 		Assert.Equal("MASK_M_000", Warehouse.Thumb("unit_0012"));
 
 		Warehouse.Put("unit_0001");
-		Assert.Contains("たこ焼き", GameHost.Find("GnmInfoModal(Clone)/Base/tx_info_top_#442200").GetComponent<UILabel>().text);
-		Assert.Equal("1/2", GameHost.Find("UI Root/MainHeader/Header/MaxAnimal(014)/txg_CmnFontA00_ar(015)").GetComponent<UILabel>().text);
+		Assert.Contains("たこ焼き", Farm.Text("GnmInfoModal(Clone)/Base/tx_info_top_#442200"));
+		Assert.Equal("1/2", Farm.Text("UI Root/MainHeader/Header/MaxAnimal(014)/txg_CmnFontA00_ar(015)"));
 		Assert.NotNull(GameHost.Find("FarmBg/L_005_0065(Clone)"));
 		Assert.Equal("×9", Warehouse.Label("unit_0001", "tx_gnm_item_have"));
 
@@ -41,8 +41,7 @@ public class WarehouseTests
 	{
 		Warehouse.Open();
 		Warehouse.Put("unit_0001");
-		GameHost.Do("click GnmInfoModal(Clone)/Base/BtnLayout1L(013)/btn_ok");
-		GameHost.Run(1);
+		Farm.Click("GnmInfoModal(Clone)/Base/BtnLayout1L(013)/btn_ok", 1);
 		Warehouse.Put("unit_0002");
 		Assert.Equal("unit_0002", GameHost.Data.game.userYataiData[2].unitId);
 		foreach (string id in new[] { "unit_0001", "unit_0002", "unit_0003" })
@@ -51,8 +50,7 @@ public class WarehouseTests
 			Assert.NotNull(GameHost.Find(Warehouse.Row(id) + "/spr_BtnOff"));
 		}
 
-		GameHost.Do("click GnmInfoModal(Clone)/Base/BtnLayout1L(013)/btn_ok");
-		GameHost.Run(1);
+		Farm.Click("GnmInfoModal(Clone)/Base/BtnLayout1L(013)/btn_ok", 1);
 		GameHost.Find("WarehouseModal00(Clone)").GetComponent<ModalWarehouse>().OnSelectMenu("unit_0003", null);
 		GameHost.Run(1);
 		Assert.Null(GameHost.Find("GnmInfoModal(Clone)"));
@@ -82,17 +80,9 @@ public static class Warehouse
 	/// <summary>A new game up to the open warehouse; <paramref name="before"/> edits the save before it opens.</summary>
 	public static void Open(Action before = null)
 	{
-		GameHost.Boot(GameHost.NewDataPath());
-		GameHost.Do("click Title(Clone)/btn_start");
-		GameHost.Run(3);
-		foreach (string b in new[] { "BtnLayout_St/btn_next", "BtnLayout/btn_next", "BtnLayout_Last/btn_start" })
-		{
-			GameHost.Do("click TutorialModal(Clone)/Base/" + b);
-			GameHost.Run(1);
-		}
+		Farm.Start();
 		if (before != null) before();
-		GameHost.Do("click MainMenu/btn_warehouse");
-		GameHost.Run(2);
+		Farm.Click("MainMenu/btn_warehouse", 2);
 	}
 
 	public static string Row(string unitId)
@@ -106,12 +96,8 @@ public static class Warehouse
 	/// <summary>The texture the row's thumbnail shows.</summary>
 	public static string Thumb(string unitId) { return GameHost.Find(Row(unitId) + "/Thumb/Thumbnail(Clone)").GetComponent<UITexture>().mainTexture.name; }
 
-	public static string Label(string unitId, string name) { return GameHost.Find(Row(unitId) + "/" + name).GetComponent<UILabel>().text; }
+	public static string Label(string unitId, string name) { return Farm.Text(Row(unitId) + "/" + name); }
 
 	/// <summary>Taps the row's put button and runs two seconds.</summary>
-	public static void Put(string unitId)
-	{
-		Assert.Equal("", GameHost.Do("click " + Row(unitId) + "/btn_00_BtnBase04(003)"));
-		GameHost.Run(2);
-	}
+	public static void Put(string unitId) { Farm.Click(Row(unitId) + "/btn_00_BtnBase04(003)", 2); }
 }

@@ -12,15 +12,15 @@ public class WarningTests
 	[Fact]
 	public void NoStallAlertWithItsBoxTickedGoesOffForGoodInTheSave()
 	{
-		Play.ToMenu();
+		Farm.Start();
 		GameHost.Data.game.tcAnimalZero = GameUtility.getNowUT() - 91;
 		GameHost.Run(1.5f);
-		Assert.Equal("[442200]" + Play.Msg("KEY_warning03"), Play.Text(W + "tx_text"));
-		Assert.Equal(Play.Msg("KEY_warning01"), Play.Text("WarningModal01(Clone)/Base/tx_baitValueZero_#442200(004)"));
+		Assert.Equal("[442200]" + Farm.Msg("KEY_warning03"), Farm.Text(W + "tx_text"));
+		Assert.Equal(Farm.Msg("KEY_warning01"), Farm.Text("WarningModal01(Clone)/Base/tx_baitValueZero_#442200(004)"));
 		Assert.False(GameHost.Find(W + "btn_00_checkOff_checkOn(003)").GetComponent<UIToggle>().value);
 
-		Play.Click(W + "btn_00_checkOff_checkOn(003)", 0.1f);
-		Play.Click(W + "BtnLayout1L(013)/btn_ok", 1f);
+		Farm.Click(W + "btn_00_checkOff_checkOn(003)", 0.1f);
+		Farm.Click(W + "BtnLayout1L(013)/btn_ok", 1f);
 		Assert.Equal(0, Warnings());
 		SaveData saved = GameHost.Saved();
 		Assert.False(saved.conf.isAlertAnimalZero);
@@ -31,7 +31,7 @@ public class WarningTests
 	[Fact]
 	public void AlertsQueueOneAtATimeWithoutDuplicatesAndAnUntickedOneComesBack()
 	{
-		Play.ToMenu();
+		Farm.Start();
 		SaveData.UserGame game = GameHost.Data.game;
 		long now = GameUtility.getNowUT();
 		game.tcAnimalZero = now - 91;
@@ -40,44 +40,44 @@ public class WarningTests
 		GameHost.GO.GC.ShowWarning(GameController.Warning.AlertAnimalZero);
 		GameHost.Run(0.5f);
 		Assert.Equal(1, Warnings());
-		Assert.Equal("[442200]" + Play.Msg("KEY_warning03"), Play.Text(W + "tx_text"));
+		Assert.Equal("[442200]" + Farm.Msg("KEY_warning03"), Farm.Text(W + "tx_text"));
 
-		Play.Click(W + "BtnLayout1L(013)/btn_ok", 1f);
+		Farm.Click(W + "BtnLayout1L(013)/btn_ok", 1f);
 		Assert.True(game.tcAnimalZero >= now && GameHost.Data.conf.isAlertAnimalZero);
 		Assert.Equal(1, Warnings());
-		Assert.Equal("[442200]" + Play.Msg("KEY_warning05"), Play.Text(W + "tx_text"));
-		Play.Click(W + "BtnLayout1L(013)/btn_ok", 1f);
+		Assert.Equal("[442200]" + Farm.Msg("KEY_warning05"), Farm.Text(W + "tx_text"));
+		Farm.Click(W + "BtnLayout1L(013)/btn_ok", 1f);
 		Assert.Equal(0, Warnings());
 		Assert.True(GameHost.Data.conf.isAlertAnimalMax);
 
 		// the unticked alert comes back once its 90 s have passed again
 		game.tcAnimalZero -= 91;
 		GameHost.Run(1.5f);
-		Assert.Equal("[442200]" + Play.Msg("KEY_warning03"), Play.Text(W + "tx_text"));
+		Assert.Equal("[442200]" + Farm.Msg("KEY_warning03"), Farm.Text(W + "tx_text"));
 		GameHost.NoExceptions();
 	}
 
 	[Fact]
 	public void EscapeClosesTheTopModalElseAsksToExitAndYesSavesAndQuits()
 	{
-		Play.ToMenu();
-		Play.Click("MainMenu/btn_zukan", 1f);
-		Play.Click("ZukanModal_Line(Clone)/Base/btn_item");
-		Play.Click("ZukanModal_Line(Clone)/Base/PanelBtn01", 1f);
+		Farm.Start();
+		Farm.Click("MainMenu/btn_zukan", 1f);
+		Farm.Click("ZukanModal_Line(Clone)/Base/btn_item");
+		Farm.Click("ZukanModal_Line(Clone)/Base/PanelBtn01", 1f);
 		GameHost.Do("key Escape");
 		GameHost.Run(1f);
-		Assert.False(Play.Shown("ZukanShow(Clone)"));
-		Assert.True(Play.Shown("ZukanModal_Line(Clone)"));
+		Assert.False(Farm.Shown("ZukanShow(Clone)"));
+		Assert.True(Farm.Shown("ZukanModal_Line(Clone)"));
 		GameHost.Do("key Escape");
 		GameHost.Run(1f);
 		Assert.False(ModalBase.IsOnModal());
 
 		GameHost.Do("key Escape");
 		GameHost.Run(1f);
-		Assert.Equal(Play.Msg("KEY_warning13"), Play.Text(W + "tx_congratulations"));
-		Assert.True(Play.Shown(W + "BtnLayoutEnd"));
-		Assert.False(Play.Shown(W + "BtnLayout1L(013)"));
-		Assert.False(Play.Shown(W + "btn_00_checkOff_checkOn(003)"));
+		Assert.Equal(Farm.Msg("KEY_warning13"), Farm.Text(W + "tx_congratulations"));
+		Assert.True(Farm.Shown(W + "BtnLayoutEnd"));
+		Assert.False(Farm.Shown(W + "BtnLayout1L(013)"));
+		Assert.False(Farm.Shown(W + "btn_00_checkOff_checkOn(003)"));
 		GameHost.Do("key Escape");
 		GameHost.Run(1f);
 		Assert.False(ModalBase.IsOnModal());
@@ -87,7 +87,7 @@ public class WarningTests
 		GameHost.Run(1f);
 		GameHost.Data.accountID = "exit";
 		GameHost.GO.UD.Modify = true;
-		Play.Click(W + "BtnLayoutEnd/btn_yes", 1f);
+		Farm.Click(W + "BtnLayoutEnd/btn_yes", 1f);
 		Assert.True(Engine.QuitRequested);
 		Assert.Equal("exit", GameHost.Saved().accountID);
 		GameHost.NoExceptions();
