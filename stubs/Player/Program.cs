@@ -84,7 +84,10 @@ public static class Player
 	{
 		GameObject back = Engine.FindPath("Back(Clone)");
 		for (Transform t = go.transform; back != null && t != null; t = t.parent)
-			if (t.GetComponent<UIPanel>() != null) return t.GetComponent<UIPanel>().depth <= back.GetComponent<UIPanel>().depth;
+		{
+			UIPanel panel = t.GetComponent<UIPanel>();
+			if (panel != null) return panel.depth <= back.GetComponent<UIPanel>().depth;
+		}
 		return false;
 	}
 

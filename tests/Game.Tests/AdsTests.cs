@@ -45,8 +45,7 @@ public class AdsTests
 		Warehouse.Put("unit_0018");
 		GameHost.Do(Yes);
 		for (int i = 0; i < 60 && !GameHost.GO.GC.CheckRewardYataiPut(); i++) GameHost.Do("wait 0.03");
-		Assert.Equal("", GameHost.Do("click WarehouseModal00(Clone)/Base/btn_close"));
-		GameHost.Run(2);
+		Farm.Click("WarehouseModal00(Clone)/Base/btn_close", 2);
 		Assert.NotNull(GameHost.Find("WarehouseModal00(Clone)"));
 		Assert.NotNull(GameHost.Find("FarmBg/L_005_0067(Clone)"));
 		GameHost.Data.game.userYataiData[6].nextUpTime = GameUtility.getNowUT() - 1;
@@ -63,8 +62,7 @@ public class AdsTests
 		Farm.Click("GnmInfoModal(Clone)/Base/BtnLayout1L(013)/btn_ok", 1);
 		Offer(Yes);
 		Farm.Click("GnmInfoModal(Clone)/Base/BtnLayout1L(013)/btn_ok", 1);
-		GameHost.Do("click WarehouseModal00(Clone)/Base/btn_close");
-		GameHost.Run(2);
+		Farm.Click("WarehouseModal00(Clone)/Base/btn_close", 2);
 		// Stall 1 stays open but calls no one meanwhile, so the farm stays under the placement cap whatever the clock.
 		GameHost.Data.game.userYataiData[1].nextUpTime = GameUtility.getNowUT() + 3600;
 		GameHost.Data.game.userYataiData[1].endTime = GameUtility.getNowUT() + 7200;
