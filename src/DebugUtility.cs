@@ -163,7 +163,7 @@ public static class DebugUtility
 	/// </summary>
 	private static string DateString
 	{
-		get { return DateTime.Now.ToString( "yyyy/MM/dd HH:mm::ss" ); }
+		get { return DateTime.Now.ToString( "yyyy/MM/dd HH:mm:ss" ); }
 	}
 
 

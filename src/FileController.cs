@@ -45,9 +45,20 @@ public class FileController
 
         BinaryFormatter formatter = new BinaryFormatter();
         string base64String = PlayerPrefs.GetString(prefKey);
-        MemoryStream stream = new MemoryStream((System.Convert.FromBase64String(base64String)));
-        T serializableObject = (T)formatter.Deserialize(stream);
+        try
+        {
+            MemoryStream stream = new MemoryStream((System.Convert.FromBase64String(base64String)));
+            T serializableObject = (T)formatter.Deserialize(stream);
 
-        return serializableObject;
+            return serializableObject;
+        }
+        catch (System.FormatException)
+        {
+            return default(T);
+        }
+        catch (System.Runtime.Serialization.SerializationException)
+        {
+            return default(T);
+        }
     }
 }

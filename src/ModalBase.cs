@@ -72,7 +72,7 @@ public class ModalBase : ObjectBase
 	protected override void _OnUpdate()
 	{
 		base._OnUpdate();
-		if (IsBackkey && m_instanceList.Last().Equals(this) && Input.GetKey( KeyCode.Escape ))
+		if (IsBackkey && m_instanceList.Last().Equals(this) && Input.GetKeyDown( KeyCode.Escape ))
 		{
 			this.OnClose();
 		}

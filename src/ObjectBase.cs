@@ -170,7 +170,11 @@ public class ObjectBase : MonoBehaviour
         }
 
         if (i_from == i_to)
+        {
+            onFadeFinished = fadeCallback;
+            _FadeFinished();
             return;
+        }
 
         IsFade = true;
         onFadeFinished = fadeCallback;

@@ -61,7 +61,7 @@ public class SceneMain : SceneBase
 	{
 		if(false == ModalBase.IsOnModal())
 		{
-			if(Input.GetKey(KeyCode.Escape))
+			if(Input.GetKeyDown(KeyCode.Escape))
 			{	//終了の確認ダイアログを表示
 				ShowExitModal();
 			}

@@ -61,7 +61,7 @@ public class SpriteManager : MonoBehaviour
 			}
 			else
 			{	//スプライトが見つからなかった時
-				DebugUtility.Assert( true, "not found sprite name is \"" + i_spriteName + "\" in " + i_packName );		
+				DebugUtility.Assert( false, "not found sprite name is \"" + i_spriteName + "\" in " + i_packName );		
 				return null;
 			}
 		}

@@ -675,12 +675,14 @@ public class Unit : UnityEngine.MonoBehaviour {
       meat.transform.localPosition = savePos;
 
       // 影をマテリアルの大きさに合わせて小さくしておく
-      Vector3 pos = m_shadow.transform.localScale;
-      // 現在の処置用. 本来要素の追加が決まったら、どうなるかが決まる
-      pos = m_shadow.transform.localScale;
-      pos.x = 0.3f;
-      pos.y = 0.1f;
-      m_shadow.transform.localScale = pos;
+      if ( m_shadow != null ) {
+        Vector3 pos = m_shadow.transform.localScale;
+        // 現在の処置用. 本来要素の追加が決まったら、どうなるかが決まる
+        pos = m_shadow.transform.localScale;
+        pos.x = 0.3f;
+        pos.y = 0.1f;
+        m_shadow.transform.localScale = pos;
+      }
 
       // 当たり判定も小さくしておく
       CircleCollider2D cc = gameObject.GetComponent<CircleCollider2D>();

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 using UnityEngine.Analytics;
 
@@ -120,7 +121,7 @@ public class RemoteSettings
 	{
 		string defaultValueString;
 		float defaultValue;
-		if(this.DefaultSettings.TryGetValue(key, out defaultValueString) && float.TryParse(defaultValueString, out defaultValue))
+		if(this.DefaultSettings.TryGetValue(key, out defaultValueString) && float.TryParse(defaultValueString, NumberStyles.Float, CultureInfo.InvariantCulture, out defaultValue))
 		{
 			return UnityEngine.RemoteSettings.GetFloat(key, defaultValue);
 		}

@@ -50,9 +50,9 @@ namespace Game
 
 		/// <summary>
 		/// A missing version key or a different version builds fresh data, and only a matching
-		/// version reads the file; a failed read only asserts. The closing SaveData call writes
-		/// fresh data at once because SetInitData leaves Modify true, while a loaded save (Modify
-		/// false) is not rewritten.
+		/// version reads the file; a missing or unreadable file asserts and builds fresh data too.
+		/// The closing SaveData call writes fresh data at once because SetInitData leaves Modify
+		/// true, while a loaded save (Modify false) is not rewritten.
 		/// </summary>
 		public void Load()
 		{
@@ -68,6 +68,7 @@ namespace Game
 			else if (LoadData() == false)
 			{
 				DebugUtility.Assert(false, "セーブデータが壊れてます");
+				SetInitData();
 			}
 			SaveVersion();
 			SaveData();
@@ -228,7 +229,7 @@ namespace Game
 
 			this.data.game.gnm_Lv					= 1;
 			this.data.game.gnm_Ex					= 0;
-			this.data.game.gnm_NextEx				= GetGnmNextEx(0);
+			this.data.game.gnm_NextEx				= GetGnmNextEx(1);
 			this.data.game.gnm_stageNo				= 0;
 			this.data.game.gnm_yatai_use				= 0;
 			this.data.game.gnm_yatai_max				= 2;

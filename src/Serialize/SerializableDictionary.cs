@@ -72,7 +72,7 @@ namespace Serialize
 		/// <summary>Inspectorで編集したパラメータをリストに反映させる</summary>
 		public void Apply()
 		{
-			this.list = TableBase<TKey,TValue,TPair>.ConvertDictionaryToList(this.table);
+			this.list = TableBase<TKey,TValue,TPair>.ConvertDictionaryToList(GetTable());
 		}
 
 		/// <summary>リスト → ディクショナリ 変換処理</summary>

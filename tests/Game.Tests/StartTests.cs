@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using Game;
 using UnityEngine;
 using Xunit;
@@ -36,5 +37,13 @@ public class StartTests
 		GameHost.Boot(path);
 		GameHost.NoExceptions();
 		Assert.Equal(firstTime, GameHost.Data.game.firstTime);
+		Engine.Quit();
+
+		// The version kept but the save unreadable: the game starts anew instead of failing on no data.
+		File.WriteAllText(Path.Combine(path, "PlayerPrefs.json"), "{\"VERSION\":\"f:0.6\",\"LorlariaAdsData\":\"s:AAEAAAD\"}");
+		GameHost.Boot(path);
+		GameHost.NoExceptions();
+		Assert.NotNull(GameHost.Find("Title(Clone)/btn_start"));
+		Assert.Equal(2, GameHost.Saved().game.gnm_yatai_max);
 	}
 }

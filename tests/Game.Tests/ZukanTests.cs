@@ -32,6 +32,11 @@ public class ZukanTests
 		Farm.Click(S + "btn_home");
 		Assert.False(Farm.Shown("ZukanShow(Clone)"));
 		Assert.True(Farm.Shown("ZukanModal_Line(Clone)"));
+
+		// もどる tapped as the detail opens, before it has faded in at all: it still closes.
+		GameHost.Do("click " + Z + "PanelBtn02");
+		Farm.Click(S + "btn_home", 1f);
+		Assert.False(Farm.Shown("ZukanShow(Clone)"));
 		GameHost.NoExceptions();
 	}
 
