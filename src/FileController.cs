@@ -52,11 +52,7 @@ public class FileController
 
             return serializableObject;
         }
-        catch (System.FormatException)
-        {
-            return default(T);
-        }
-        catch (System.Runtime.Serialization.SerializationException)
+        catch (System.Exception e) when (e is System.FormatException || e is System.Runtime.Serialization.SerializationException)
         {
             return default(T);
         }

@@ -31,20 +31,18 @@ namespace UnityEngine
 
 	public static class Input
 	{
-		static readonly HashSet<KeyCode> s_held = new HashSet<KeyCode>();
 		static readonly HashSet<KeyCode> s_down = new HashSet<KeyCode>();
 		static bool s_mouseHeld, s_mouseDown;
 		static readonly Gyroscope s_gyro = new Gyroscope();
 
 		public static Gyroscope gyro { get { return s_gyro; } }
 		public static Vector3 mousePosition { get; private set; }
-		public static bool GetKey(KeyCode key) { return s_held.Contains(key); }
 		public static bool GetKeyDown(KeyCode key) { return s_down.Contains(key); }
 		public static bool GetMouseButton(int button) { return button == 0 && s_mouseHeld; }
 		public static bool GetMouseButtonDown(int button) { return button == 0 && s_mouseDown; }
 
 		/// <summary>Host: the key is pressed for the next frame.</summary>
-		public static void PressKey(KeyCode key) { s_held.Add(key); s_down.Add(key); }
+		public static void PressKey(KeyCode key) { s_down.Add(key); }
 		/// <summary>Host: the pointer for the next frame (held or released at that screen point).</summary>
 		public static void SetPointer(Vector3 position, bool held)
 		{
@@ -53,7 +51,7 @@ namespace UnityEngine
 			mousePosition = position;
 		}
 
-		internal static void EndFrame() { s_held.Clear(); s_down.Clear(); s_mouseDown = false; }
+		internal static void EndFrame() { s_down.Clear(); s_mouseDown = false; }
 		internal static void Clear() { EndFrame(); s_mouseHeld = false; mousePosition = Vector3.zero; s_gyro.gravity = Vector3.zero; }
 	}
 

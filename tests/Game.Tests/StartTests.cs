@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using Game;
 using UnityEngine;
 using Xunit;
@@ -37,10 +36,10 @@ public class StartTests
 		GameHost.Boot(path);
 		GameHost.NoExceptions();
 		Assert.Equal(firstTime, GameHost.Data.game.firstTime);
-		Engine.Quit();
 
 		// The version kept but the save unreadable: the game starts anew instead of failing on no data.
-		File.WriteAllText(Path.Combine(path, "PlayerPrefs.json"), "{\"VERSION\":\"f:0.6\",\"LorlariaAdsData\":\"s:AAEAAAD\"}");
+		PlayerPrefs.SetString("LorlariaAdsData", "AAEAAAD");
+		Engine.Quit();
 		GameHost.Boot(path);
 		GameHost.NoExceptions();
 		Assert.NotNull(GameHost.Find("Title(Clone)/btn_start"));
