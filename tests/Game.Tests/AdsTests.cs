@@ -5,7 +5,7 @@ using Game;
 using UnityEngine.Advertisements;
 using Xunit;
 
-/// <summary>The ad offers and their rewards (issue 16): the special stall, the troupe's extra characters, the daily cap.</summary>
+/// <summary>The ad offers and their rewards: the special stall, the troupe's extra characters, the daily cap.</summary>
 public class AdsTests
 {
 	const string Yes = "click WarningModal01(Clone)/Base/BtnLayout2L(014)/btn_yes";

@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>The debug overlays (issue 18): the End key, the FPS and log views, the log file.</summary>
+/// <summary>The debug overlays: the End key, the FPS and log views, the log file.</summary>
 public class DebugOverlayTests
 {
 	[Fact]

@@ -3,7 +3,7 @@ using Game;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Growth (issue 11): player level and stage, item level, karuta missions.</summary>
+/// <summary>Growth: player level and stage, item level, karuta missions.</summary>
 public class GrowthTests
 {
 	const string Lv = "UI Root/MainHeader/Header/BaitGauge(003)/txg_CmnFontA00_ac(004)";

@@ -5,7 +5,7 @@ using Game;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Issue 5: the seven master assets, loaded through UnitMaster, GachaMaster and MessageData as the game
+/// <summary>The seven master assets, loaded through UnitMaster, GachaMaster and MessageData as the game
 /// does, answer every key the code asks for and keep the rules the code puts on the units and tables.</summary>
 public class MasterDataTests
 {

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>Issue 4: a modal fades in through ObjectBase's iTween fade to Idle, closes from its close button with
+/// <summary>A modal fades in through ObjectBase's iTween fade to Idle, closes from its close button with
 /// its callback called and is destroyed; NGUI's EventDelegate hands the bound parameter to the game's handler (two of them: WarehouseTests' put).</summary>
 public class ModalTests
 {

@@ -3,7 +3,7 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using Xunit;
 
-/// <summary>Pause and resume (issue 17): the save, the local notifications, the simulation stopped and restarted.</summary>
+/// <summary>Pause and resume: the save, the local notifications, the simulation stopped and restarted.</summary>
 public class PauseTests
 {
 	const string Send = "Android htjads.androidlib.localNotification.sendNotification(";

@@ -3,7 +3,7 @@ using System.Linq;
 using Game;
 using Xunit;
 
-/// <summary>The rules the jobs rest on in Game/ (issue 2): player level and stage, item level, getting and
+/// <summary>The rules the jobs rest on in Game/: player level and stage, item level, getting and
 /// using items, the gacha and drop draws.</summary>
 public class RuleTests
 {

@@ -1,6 +1,6 @@
 using Xunit;
 
-/// <summary>Help (issue 13): the secret texts unlocked by level, the reader with next/back wrapping, home, locked rows.</summary>
+/// <summary>Help: the secret texts unlocked by level, the reader with next/back wrapping, home, locked rows.</summary>
 public class SecretTests
 {
 	const string L = "SecretModal_List(Clone)/Base/";

@@ -3,7 +3,7 @@ using Game;
 using UnityEngine;
 using Xunit;
 
-/// <summary>The settings (issue 14): volumes, notifications, tutorial replay, save delete.</summary>
+/// <summary>The settings: volumes, notifications, tutorial replay, save delete.</summary>
 public class SettingsTests
 {
 	const string Cfg = "ConfigModal00(Clone)/Base/";

@@ -67,7 +67,7 @@ public static class Farm
 	public static string Msg(string key) { return GameHost.GO.MsgMaster.GetText(key); }
 }
 
-/// <summary>Stalls at work (issue 9): calling characters, their life on the farm, closing, the time-out of all.</summary>
+/// <summary>Stalls at work: calling characters, their life on the farm, closing, the time-out of all.</summary>
 public class StallTests
 {
 	[Fact]

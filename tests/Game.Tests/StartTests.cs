@@ -3,7 +3,7 @@ using Game;
 using UnityEngine;
 using Xunit;
 
-/// <summary>The start (issues 3 and 6): SceneStart to SceneMain and the title, a new save, then a loaded one.</summary>
+/// <summary>The start: SceneStart to SceneMain and the title, a new save, then a loaded one.</summary>
 public class StartTests
 {
 	[Fact]

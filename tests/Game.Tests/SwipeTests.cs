@@ -2,7 +2,7 @@ using Game;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Swiping the farm (issue 10): characters, their drops, the touch mark, swipes that are ignored.</summary>
+/// <summary>Swiping the farm: characters, their drops, the touch mark, swipes that are ignored.</summary>
 public class SwipeTests
 {
 	const string ExLabel = "UI Root/MainHeader/Header/BaitGauge(003)/txg_CmnFontA00_ac(005)";

@@ -3,7 +3,7 @@ using Game;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Steps shared by the title and settings tests and Farm (issues 7, 14).</summary>
+/// <summary>Steps shared by the title and settings tests and Farm.</summary>
 static class TitleSteps
 {
 	public static void TapTitle()
@@ -28,7 +28,7 @@ static class TitleSteps
 	}
 }
 
-/// <summary>The title tap (issue 7): the main menu, the waiting stalls and the tutorial.</summary>
+/// <summary>The title tap: the main menu, the waiting stalls and the tutorial.</summary>
 public class TitleTests
 {
 	const string Page = "TutorialModal(Clone)/Base/";

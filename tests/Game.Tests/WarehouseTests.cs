@@ -4,7 +4,7 @@ using Game;
 using UnityEngine;
 using Xunit;
 
-/// <summary>The warehouse (issue 8): the list of items and a put on a stall, with its stall-full and none-left branches.</summary>
+/// <summary>The warehouse: the list of items and a put on a stall, with its stall-full and none-left branches.</summary>
 public class WarehouseTests
 {
 	[Fact]

@@ -2,7 +2,7 @@ using Game;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Warnings, alerts and the exit dialog (issue 15).</summary>
+/// <summary>Warnings, alerts and the exit dialog.</summary>
 public class WarningTests
 {
 	const string W = "WarningModal01(Clone)/Base/";

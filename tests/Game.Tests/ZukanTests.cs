@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using Game;
 using Xunit;
 
-/// <summary>The zukan (issue 12): tabs, paging that wraps, found and not-found entries, the detail and the new mark.</summary>
+/// <summary>The zukan: tabs, paging that wraps, found and not-found entries, the detail and the new mark.</summary>
 public class ZukanTests
 {
 	const string Z = "ZukanModal_Line(Clone)/Base/";
