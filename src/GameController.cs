@@ -51,7 +51,7 @@ public class GameController : MonoBehaviour {
 	public GnmSendMessage m_LvupId = new GnmSendMessage();
 	public GnmSendMessage m_GsmMini = new GnmSendMessage();
 	public GnmSendMessage m_GnmYataiOpen = new GnmSendMessage();
-	public GameObject[] m_fukidasi = new GameObject[8];
+	public GameObject[] m_fukidasi = new GameObject[Config_Gnm.CONFIG_GNM_YATAI_BUF];
 	private int m_Reward = 0;
 	private GameObject m_gmnAdsDsp;
 	private int m_waitTimeOut = 0;
@@ -87,7 +87,7 @@ public class GameController : MonoBehaviour {
 		m_GsmMini.InitGnmMessage();
 		m_GnmYataiOpen.InitGnmMessage();
 		
-		for (int i = 0; i < 8; i++)
+		for (int i = 0; i < Config_Gnm.CONFIG_GNM_YATAI_BUF; i++)
 		{
 			m_fukidasi[i] = null;
 		}
@@ -232,7 +232,7 @@ public class GameController : MonoBehaviour {
 			_msgtext = msg.GetText("KEY_Gnm_AdsItem");
 			_caption = msg.GetText("KEY_Gnm_AdsItemTitle");
 			_isDsAdsItem = true;
-			_reward = 2;
+			_reward = Config_Gnm.CONFIG_GNM_ADS_REWARD_YATAI;
 			break;
 
 		case Warning.ErrorFunctionLimit:	// 機能制限
@@ -293,7 +293,7 @@ public class GameController : MonoBehaviour {
 			_msgtext = msg.GetText("KEY_Gnm_AdsCheck");
 			_caption = msg.GetText("KEY_Gnm_AdsTitle");
 			_isDsAdsItem = true;
-			_reward = 1;
+			_reward = Config_Gnm.CONFIG_GNM_ADS_REWARD_UNIT;
 			break;
 		default:
 			{
@@ -306,7 +306,7 @@ public class GameController : MonoBehaviour {
 		// Gnmﾐﾆメッセージ特殊処理
 		if( Warning.GnmMsgMini == i_type ) {
 			GameObject _Template  = g_instance.GetClonePrefab( GlobalObjects.GamePrefab.pfMiniMsg );
-			GameObject _GnmMessage = (GameObject)GameObject.Instantiate( _Template );
+			GameObject _GnmMessage = GameObject.Instantiate( _Template );
 			GnmMsg _msg = m_GsmMini.DeQueue_GnmMessage();
 			ModalMiniMsg _miniMessage = _GnmMessage.GetComponent<ModalMiniMsg>();
 			_miniMessage.m_text = _msg.text;
@@ -317,21 +317,21 @@ public class GameController : MonoBehaviour {
 			return;
 		} else if( i_type == Warning.GnmMsgItemGet ) {
 			GameObject _newModal  = CleateGnmMsgModal();
-			GnmMsg _msg = SetGnmMsgData( _newModal, m_DropId, 2);
+			GnmMsg _msg = SetGnmMsgData( _newModal, m_DropId, Config_Gnm.CONFIG_GNM_MSG_TYPE_GETITEM);
 			SetModalSE(_msg.dataName);
 			m_warningQueue.Dequeue();
 			IsWarning = false;
 			return;
 		} else if( i_type == Warning.GnmMsgItemLvup ) {
 			GameObject _newModal  = CleateGnmMsgModal();
-			GnmMsg _msg = SetGnmMsgData( _newModal, m_LvupId, 3);
+			GnmMsg _msg = SetGnmMsgData( _newModal, m_LvupId, Config_Gnm.CONFIG_GNM_MSG_TYPE_LVUPITEM);
 			SetModalSE(_msg.dataName);
 			m_warningQueue.Dequeue();
 			IsWarning = false;
 			return;
 		} else if( i_type == Warning.GnmMsgYataiOpen ) {
 			GameObject _newModal  = CleateGnmInfoModal();
-			GnmMsg _msg = SetGnmInfoData( _newModal, m_GnmYataiOpen, 4);
+			GnmMsg _msg = SetGnmInfoData( _newModal, m_GnmYataiOpen, Config_Gnm.CONFIG_GNM_MSG_TYPE_YATAI_OPEN);
 			SetModalSE(_msg.dataName);
 			GlobalObjects.Instance.GC.WarehouseBtn= true;	// 倉庫アクセスロック解除
 			m_warningQueue.Dequeue();
@@ -339,7 +339,7 @@ public class GameController : MonoBehaviour {
 			return;
 		} else if( i_type == Warning.GnmMsgLevelUp ) {
 			GameObject _newModal  = CleateGnmInfoModal();
-			GnmMsg _msg = SetGnmInfoData( _newModal, m_GnmInfo, 1);
+			GnmMsg _msg = SetGnmInfoData( _newModal, m_GnmInfo, Config_Gnm.CONFIG_GNM_MSG_TYPE_INFO);
 			SetModalSE(_msg.dataName);
 			m_warningQueue.Dequeue();
 			IsWarning = false;
@@ -348,7 +348,7 @@ public class GameController : MonoBehaviour {
 		} else {
 			GameObject _Template  = g_instance.GetClonePrefab( GlobalObjects.GamePrefab.pfWarningModal );
 			_Template.GetComponent<ModalWarning>().IsBackArea = _checkEnabled;
-			GameObject _dispModal = (GameObject)GameObject.Instantiate( _Template );
+			GameObject _dispModal = GameObject.Instantiate( _Template );
 			ModalWarning warning = _dispModal.GetComponent<ModalWarning>();
 			warning.Result = (int)i_type;
 			warning.Text = _msgtext;
@@ -517,7 +517,7 @@ public class GameController : MonoBehaviour {
 
 		// 取得したﾕｰｻﾞｰﾃﾞｰﾀの値を設定
 		_UserUnitData.ofs = _UserUnitInfo.ofs;										// 参照オフセット
-		_UserUnitData.state = 0;													// 生存状態
+		_UserUnitData.state = (int)Unit.State.None;													// 生存状態
 		_UserUnitData.x = vDrop.x;													// 配置Ｘ
 		_UserUnitData.y = vDrop.y;													// 配置Ｙ
 
@@ -526,13 +526,13 @@ public class GameController : MonoBehaviour {
 		if( _UserUnitInfo.unit_type == 2 ) {
 			_UserUnitData.yatai_no = i_yatai_no;								// 設置した屋台番号
 		} else {
-			_UserUnitData.yatai_no = 0;											// 設置した屋台番号
+			_UserUnitData.yatai_no = Config_Gnm.CONFIG_GNM_YATAI_NO_NORA;											// 設置した屋台番号
 		}
 
 		// 現存数を増やす
 		_UserUnitInfo.nowCount++;
 		_UserUnitInfo.aliveCount++;
-		_UserUnitInfo.lib.allCounts = CheckCnt( _UserUnitInfo.lib.allCounts, 99999);
+		_UserUnitInfo.lib.allCounts = CheckCnt( _UserUnitInfo.lib.allCounts, Config_Gnm.CONFIG_GNM_GET_CNT_MAX);
 
 		// 定時メッセージを実行する
 		if( GlobalObjects.Instance.UD.data.conf.isAlertAnimalMax && (currentPutCount + 1 >= unitMax) ) {
@@ -546,13 +546,12 @@ public class GameController : MonoBehaviour {
 	//------------------------------------------------------
 	public bool AddUnit( string i_unitId, long i_nowUT, bool i_isUseAds, bool i_isInstantiate, int i_yatai_no ) {
 
-	    long _nowUT = i_nowUT;
 		UserUnitInfo _UserUnitInfo;
 		UserUnitData _UserUnitData;
 		Game.AssetUnitMaster.Data _UnitMasterData;
 		GameController.AddUnitReturn _result;
 
-		_result = _AddUnit( i_unitId, MainCamera, _nowUT, i_isUseAds, i_yatai_no, out _UserUnitInfo, out _UserUnitData, out _UnitMasterData );
+		_result = _AddUnit( i_unitId, MainCamera, i_nowUT, i_isUseAds, i_yatai_no, out _UserUnitInfo, out _UserUnitData, out _UnitMasterData );
 		if( _result != AddUnitReturn.Success ) {
 			return false;
 		}
@@ -568,7 +567,7 @@ public class GameController : MonoBehaviour {
 				}
 			}
 			if( 2 == _UserUnitInfo.unit_type ) {
-				_UserUnitData.state = 1;
+				_UserUnitData.state = (int)Unit.State.Stay;
 				_GameObject = _InstantiateYatai( _UnitMasterData, _UserUnitData, true, i_yatai_no);
 				if( _GameObject == null ) {
 					return false;
@@ -655,7 +654,7 @@ public class GameController : MonoBehaviour {
 		Vector3	_UnitPos = new Vector3(i_UnitData.x, i_UnitData.y, i_UnitData.y);
 		string[] _resId = {"L_005_0060","L_005_0065","L_005_0066","L_005_0067","L_005_0067",};
 		int _level = GlobalObjects.Instance.UD.data.game.userYataiData[i_yatai_no].unitLv;
-		if( i_yatai_no == 6 ) {
+		if( i_yatai_no == Config_Gnm.CONFIG_GNM_YATAI_EXTRA ) {
 			if( GlobalObjects.Instance.UD.data.game.userYataiData[i_yatai_no].unitId != "unit_ID_empty" ) {
 			 _level = 4;
 			}
@@ -696,9 +695,9 @@ public class GameController : MonoBehaviour {
 		switch( i_state ){
 			case Unit.State.Meat:
 				{
-					DebugUtility.Assert( i_UnitData.state < 4 ,"既に生きてない奴に対しての肉認定+("+i_UnitData.ofs+":"+i_UnitData.state+")" );
+					DebugUtility.Assert( i_UnitData.state < (int)Unit.State.Meat ,"既に生きてない奴に対しての肉認定+("+i_UnitData.ofs+":"+i_UnitData.state+")" );
 					DebugUtility.Assert( _userUnitInfo.aliveCount > 0 ,"数の不一致(aliveCount) : "+ _userUnitInfo.aliveCount );
-					if( i_UnitData.state < 4 ) {
+					if( i_UnitData.state < (int)Unit.State.Meat ) {
 						_userUnitInfo.aliveCount = CheckSubCnt( _userUnitInfo.aliveCount );
 					}
 
@@ -708,9 +707,9 @@ public class GameController : MonoBehaviour {
 				break;
 			case Unit.State.GetEX:
 				{
-					DebugUtility.Assert( i_UnitData.state < 4 ,"既に生きてない奴に対しての経験値認定+("+i_UnitData.ofs+":"+i_UnitData.state+")" );
+					DebugUtility.Assert( i_UnitData.state < (int)Unit.State.Meat ,"既に生きてない奴に対しての経験値認定+("+i_UnitData.ofs+":"+i_UnitData.state+")" );
 					DebugUtility.Assert( _userUnitInfo.aliveCount > 0 ,"数の不一致(aliveCount) : "+ _userUnitInfo.aliveCount );
-					if( i_UnitData.state < 4 ) {
+					if( i_UnitData.state < (int)Unit.State.Meat ) {
 						_userUnitInfo.aliveCount = CheckSubCnt( _userUnitInfo.aliveCount );
 					}
 
@@ -720,10 +719,10 @@ public class GameController : MonoBehaviour {
 				break;
 			case Unit.State.TimeOut:
 				{
-					if( i_UnitData.state != 4 ) {
-						DebugUtility.Assert( i_UnitData.state < 4 ,"既に生きてない奴に対してのタイムアウト認定+("+i_UnitData.ofs+":"+i_UnitData.state+")" );
+					if( i_UnitData.state != (int)Unit.State.Meat ) {
+						DebugUtility.Assert( i_UnitData.state < (int)Unit.State.Meat ,"既に生きてない奴に対してのタイムアウト認定+("+i_UnitData.ofs+":"+i_UnitData.state+")" );
 						DebugUtility.Assert( _userUnitInfo.aliveCount > 0 ,"数の不一致(aliveCount) : "+ _userUnitInfo.aliveCount );
-						if( i_UnitData.state < 4 ) {
+						if( i_UnitData.state < (int)Unit.State.Meat ) {
 							_userUnitInfo.aliveCount = CheckSubCnt( _userUnitInfo.aliveCount );
 						}
 					}
@@ -833,11 +832,11 @@ public class GameController : MonoBehaviour {
 			if( _Global.IsTitleDisp ) {
 				if( !ModalBase.IsOnModal() ) {
 					// アイテム新規追加放置催促
-					if( _UserData.data.game.tcAnimalZero > 0 && ( _UserData.data.game.tcAnimalZero + 90 ) < _nowUT ) {
+					if( _UserData.data.game.tcAnimalZero > 0 && ( _UserData.data.game.tcAnimalZero + Config.CONFIG_CT_ANIMAL_ZERO ) < _nowUT ) {
 						ShowWarning( Warning.AlertAnimalZero );
 					}
 					// アイテム最大数放置催促
-					if( _UserData.data.game.tcAnimalMax > 0 && ( _UserData.data.game.tcAnimalMax + 30 ) < _nowUT ) {
+					if( _UserData.data.game.tcAnimalMax > 0 && ( _UserData.data.game.tcAnimalMax + Config.CONFIG_CT_ANIMAL_MAX ) < _nowUT ) {
 						ShowWarning( Warning.AlertAnimalMax );
 					}
 				}
@@ -993,7 +992,7 @@ public class GameController : MonoBehaviour {
 			Out_vec = GetNewItemPosition();
 			Out_vec.x = (ini_x[_stageType][i_yatai_no]) * 0.01f;
 			Out_vec.y = (ini_y[_stageType][i_yatai_no]) * 0.01f;
-			x = UnityEngine.Random.Range( 0, 60) - 30;
+			x = UnityEngine.Random.Range( 0, Config_Gnm.CONFIG_GNM_POS_RANGE) - Config_Gnm.CONFIG_GNM_POS_MIN;
 			y = UnityEngine.Random.Range( 6, 36);
 			if( i_yatai_no == 4 || i_yatai_no == 5 ) {
 				y = y*-1;
@@ -1016,7 +1015,7 @@ public class GameController : MonoBehaviour {
 		Game.AssetUnitMaster.Data	_mstData = _Global.UM.GetData( i_UserUnitInfo.unitId );
 	
 		// 初期化
-		i_UserUnitData.itemDrop = 0;
+		i_UserUnitData.itemDrop = Config_Gnm.CONFIG_GNM_DROP_NON;
 		i_UserUnitData.itemDropId = "unit_NON";
 		
 		if( i_UserUnitInfo.unit_type != 2 ) {
@@ -1024,7 +1023,7 @@ public class GameController : MonoBehaviour {
 			GachaMaster.Result _res = _Global.Gacha.ItemLottery( _mstData.tblNo );
 			if( _res.UnitId != "unit_NON" ) {
 				// 一応データにも覚えさせる
-				i_UserUnitData.itemDrop = 1;
+				i_UserUnitData.itemDrop = Config_Gnm.CONFIG_GNM_DROP_GNM_UNIT;
 				i_UserUnitData.itemDropId = _res.UnitId;
 			}
 		}
@@ -1032,16 +1031,16 @@ public class GameController : MonoBehaviour {
 	private void GetDropItem( UserUnitInfo i_UserUnitInfo, UserUnitData i_UserUnitData ) {
 		UserData g_UserData = GlobalObjects.Instance.UD;
 		// 取れてたらもらう
-		if( i_UserUnitData.itemDrop == 1 && i_UserUnitData.itemDropId != "unit_NON"){
+		if( i_UserUnitData.itemDrop == Config_Gnm.CONFIG_GNM_DROP_GNM_UNIT && i_UserUnitData.itemDropId != "unit_NON"){
 			g_UserData.GetGnmItem( i_UserUnitData.itemDropId );
 		}
 	}
 	private void SetUnitAds( UserUnitInfo i_UserUnitInfo, UserUnitData i_UserUnitData, bool i_isUseAds) {
 		UserData g_UserData = GlobalObjects.Instance.UD;
 
-		i_UserUnitData.unitAds = 0;
+		i_UserUnitData.unitAds = Config_Gnm.CONFIG_GNM_ADS_NON;
 		if( i_UserUnitInfo.unitId == "unit_0053" ) {
-			i_UserUnitData.unitAds = 1;
+			i_UserUnitData.unitAds = Config_Gnm.CONFIG_GNM_ADS_DEF;
 		}
 	}
 
@@ -1051,19 +1050,19 @@ public class GameController : MonoBehaviour {
 		GlobalObjects	_Global = GlobalObjects.Instance;
 		UserGame		_UserGame = _Global.UD.data.game;
 		if( "unit_0018" == i_unitId ) {
-			if( _UserGame.userYataiData[6].unitId == "unit_ID_empty" ) {
-				return 6;
+			if( _UserGame.userYataiData[Config_Gnm.CONFIG_GNM_YATAI_EXTRA].unitId == "unit_ID_empty" ) {
+				return Config_Gnm.CONFIG_GNM_YATAI_EXTRA;
 			}
 		} else {
 			if( _UserGame.gnm_yatai_use < _UserGame.gnm_yatai_max ) {
-				for( int i = 1; i < (1+_UserGame.gnm_yatai_max); i++ ) {
+				for( int i = Config_Gnm.CONFIG_GNM_YATAI_NML_FIRST; i < (1+_UserGame.gnm_yatai_max); i++ ) {
 					if( _UserGame.userYataiData[i].unitId == "unit_ID_empty" ) {
 						return i;
 					}
 				}
 			}
 		}
-		return -1;
+		return Config_Gnm.CONFIG_GNM_YATAI_IDX_ERR;
 	}
 	//------------------------------------------------------
 	// 屋台開放
@@ -1074,7 +1073,7 @@ public class GameController : MonoBehaviour {
 		Game.SaveData.UserUnitInfo _userUnitInfo = GlobalObjects.Instance.UD.GetUnitInfo( i_unitId );
 		bool ret = false;
 
-		if( 1	<= i_idx && i_idx <= 6 ) {
+		if( Config_Gnm.CONFIG_GNM_YATAI_NML_FIRST	<= i_idx && i_idx <= Config_Gnm.CONFIG_GNM_YATAI_CNT_MAX ) {
 			if( _UserGame.userYataiData[i_idx].unitId == "unit_ID_empty" ) {
 				if( i_unitId != "unit_0018" ) {
 					_UserGame.gnm_yatai_use ++;
@@ -1116,7 +1115,7 @@ public class GameController : MonoBehaviour {
 		if( i_idx > 0 ) {
 			if(GlobalObjects.Instance.UD.data.game.userYataiData[i_idx].unitId != "unit_ID_empty" && m_fukidasi[i_idx] == null ) {
 				GameObject _Template  = GlobalObjects.Instance.GetClonePrefab( GlobalObjects.GamePrefab.pfFukidasi );
-				m_fukidasi[i_idx] = (GameObject)GameObject.Instantiate( _Template );
+				m_fukidasi[i_idx] = GameObject.Instantiate( _Template );
 				FukidasiMark _FukidasiMark = m_fukidasi[i_idx].GetComponent<FukidasiMark>();
 				_FukidasiMark.SetThumbnail( m_fukidasi[i_idx], GlobalObjects.Instance.UD.data.game.userYataiData[i_idx].unitId );
 				_FukidasiMark.SetInitPosition( i_idx );
@@ -1135,7 +1134,7 @@ public class GameController : MonoBehaviour {
 		UserGame		_UserGame = _Global.UD.data.game;
 		MessageData		msg = GlobalObjects.Instance.MsgMaster;
 
-		if( 1	<= i_idx && i_idx <= 6 ) {
+		if( Config_Gnm.CONFIG_GNM_YATAI_NML_FIRST	<= i_idx && i_idx <= Config_Gnm.CONFIG_GNM_YATAI_CNT_MAX ) {
 			if( _UserGame.userYataiData[i_idx].unitId != "unit_ID_empty" ) {
 				string	_text = string.Empty;
 
@@ -1146,7 +1145,7 @@ public class GameController : MonoBehaviour {
 					// 酒場じゃない
 					_text = string.Format( msg.GetText("KEY_Gnm_CloseMini_001"), i_idx);
 				}
-				m_GsmMini.SetGnmMessage( "KEY_Gnm_CloseMini", string.Format(_text ), 90f );
+				m_GsmMini.SetGnmMessage( "KEY_Gnm_CloseMini", string.Format(_text ), Config_Gnm.CONFIG_GNM_MINI_MSG_TIME_YATAI );
 				GameObject _GameObject = GetYataiFukidasi( i_idx );
 				if( null != _GameObject ) {
 					FukidasiMark _FukidasiMark = _GameObject.GetComponent<FukidasiMark>();
@@ -1159,7 +1158,7 @@ public class GameController : MonoBehaviour {
 				_UserGame.userYataiData[i_idx].putStartTime = 0;
 				_UserGame.userYataiData[i_idx].nextUpTime = 0;
 				_UserGame.userYataiData[i_idx].endTime = 0;
-				if( 1	<= i_idx && i_idx <= 5 ) {
+				if( Config_Gnm.CONFIG_GNM_YATAI_NML_FIRST	<= i_idx && i_idx <= Config_Gnm.CONFIG_GNM_YATAI_NML_LAST ) {
 					if( _UserGame.gnm_yatai_use > 0 ) {
 						_UserGame.gnm_yatai_use --;
 						_Global.GC.UIHeader.UnitNum = _Global.UD.GetYataiCount();
@@ -1184,8 +1183,7 @@ public class GameController : MonoBehaviour {
 	//------------------------------------------------------
 	// 時間計算
 	private long timeSft( long i_time ) {
-		long _time = i_time;
-		return _time;
+		return i_time;
 
 	}
 	//------------------------------------------------------
@@ -1194,7 +1192,7 @@ public class GameController : MonoBehaviour {
 		GlobalObjects	_Global = GlobalObjects.Instance;
 		UserGame		_UserGame = _Global.UD.data.game;
 
-		for( int i = 1; i <= 6; i++ ) {
+		for( int i = Config_Gnm.CONFIG_GNM_YATAI_NML_FIRST; i <= Config_Gnm.CONFIG_GNM_YATAI_CNT_MAX; i++ ) {
 			if( _UserGame.userYataiData[i].unitId != "unit_ID_empty" ) {
 				GetYataiFukidasi(i);					// 見えてない人のふきだしチェック
 				// ゲーム情報は経営者指定なしで処理
@@ -1234,7 +1232,7 @@ public class GameController : MonoBehaviour {
 		if( !AddUnit( _BornUnitId, i_nowUT, true, i_isInstantiate, i_yatai_no ) ) {	
 			DebugUtility.Log( "増殖失敗" );
 		} else {
-			SecretMisson_Check( 22, _BornUnitId, 0 );
+			SecretMisson_Check( Config_Gnm.CONFIG_GNM_MISSON_TYPE_CHAR_ALIVE, _BornUnitId, 0 );
 		}
 	}
 	//------------------------------------------------------
@@ -1243,7 +1241,7 @@ public class GameController : MonoBehaviour {
 	{
 		int _level = GlobalObjects.Instance.UD.data.game.userYataiData[i_idx].unitLv;
 
-		if(0 < _level && _level <= 3){
+		if(0 < _level && _level <= Config_Gnm.CONFIG_GNM_ITEM_LV_MAX){
 			 _level-- ;
 		} else {
 			_level = 0;
@@ -1272,7 +1270,7 @@ public class GameController : MonoBehaviour {
 	{
 		// 処理
 		int _yatai_no = GlobalObjects.Instance.GC.yatai_GetEmptyIdx( i_unitId );
-		if( _yatai_no != -1 ) {
+		if( _yatai_no != Config_Gnm.CONFIG_GNM_YATAI_IDX_ERR ) {
 			GlobalObjects.Instance.GC.AddUnit( i_unitId, GameUtility.getNowUT(), true, true, _yatai_no );
 			m_GnmYataiOpen.SetGnmMessage( "KEY_Gnm_YataiOpen", i_unitId, 0 );
 			ShowWarning( Warning.GnmMsgYataiOpen );
@@ -1298,7 +1296,7 @@ public class GameController : MonoBehaviour {
 
 		SetDropItem( _UserUnitInfo, _UserUnitData );
 		SetUnitAds( _UserUnitInfo, _UserUnitData, false );
-		_UserUnitData.state = 1;
+		_UserUnitData.state = (int)Unit.State.Stay;
 		GameObject _GameObject = _InstantiateYatai( _UnitMasterData, _UserUnitData, true, i_yatai_no);
 		if( _GameObject == null ) {
 			return false;
@@ -1323,7 +1321,7 @@ public class GameController : MonoBehaviour {
 		UserGame	_UserGame = GlobalObjects.Instance.UD.data.game;
 		long		_nowUT = GameUtility.getNowUT();
 
-		if( ( i_yatai_no <= _UserGame.gnm_yatai_max ) || ( i_yatai_no == 6 ) ) {
+		if( ( i_yatai_no <= _UserGame.gnm_yatai_max ) || ( i_yatai_no == Config_Gnm.CONFIG_GNM_YATAI_EXTRA ) ) {
 			if( _UserGame.userYataiData[i_yatai_no].unitId == "unit_ID_empty" ) {
 				AddUnit_waitYatai( "unit_0060", _nowUT, i_yatai_no );
 			}
@@ -1331,7 +1329,7 @@ public class GameController : MonoBehaviour {
 	}
 	// ヒント起動時に全屋台ダミー登場
 	public void init_waitYatai(){
-		for( int i = 1; i <= 6; i++) {
+		for( int i = Config_Gnm.CONFIG_GNM_YATAI_NML_FIRST; i <= Config_Gnm.CONFIG_GNM_YATAI_CNT_MAX; i++) {
 			Set_waitYatai( i );
 		}
 	}
@@ -1354,13 +1352,13 @@ public class GameController : MonoBehaviour {
 	private long SetYataiEndTime(){
 		UserGame _UserGame = GlobalObjects.Instance.UD.data.game;
 		long _tmp_endtime = 0;
-		for( int i = 1; i <= 6; i++ ) {
+		for( int i = Config_Gnm.CONFIG_GNM_YATAI_NML_FIRST; i <= Config_Gnm.CONFIG_GNM_YATAI_CNT_MAX; i++ ) {
 			if( ( _UserGame.userYataiData[i].unitId != "unit_ID_empty" ) && ( _UserGame.userYataiData[i].endTime > _tmp_endtime ) ) {
 			 	_tmp_endtime =  _UserGame.userYataiData[i].endTime;
 			}
 		}
 		if( _tmp_endtime > 0 ) {
-			_UserGame.delCharTime =  _tmp_endtime + 600;
+			_UserGame.delCharTime =  _tmp_endtime + Config_Gnm.CONFIG_GNM_DEL_CHAR_TIME_ADD;
 			GnmDataSave();
 			DebugUtility.Log( "全キャラ消去時間：" + _UserGame.delCharTime);
 		}
@@ -1382,7 +1380,7 @@ public class GameController : MonoBehaviour {
 			"BG_home_4"
 		};
 
-		if( 0 <= i_BgNo && i_BgNo < 5 ) {
+		if( 0 <= i_BgNo && i_BgNo < Config_Gnm.CONFIG_GNM_STAGE_MAX ) {
 			_BgNo = i_BgNo;
 		}
 		string _ResPath = "Data/Sprites/BG/" + _BgFiles[_BgNo];
@@ -1415,10 +1413,10 @@ public class GameController : MonoBehaviour {
 	private void _Execute_Reward() {
 		if( m_Reward != 0 ) {		// 報酬を確認
 			switch( m_Reward) { 	// 報酬
-				case 1: 	// キャラ追加
+				case Config_Gnm.CONFIG_GNM_ADS_REWARD_UNIT: 	// キャラ追加
 					Incentive_AddUnit();
 					break;
-				case 2: 	// 屋台追加
+				case Config_Gnm.CONFIG_GNM_ADS_REWARD_YATAI: 	// 屋台追加
 					Incentive_AddYatai();
 					break;
 				default:	// 何もしない。
@@ -1430,7 +1428,7 @@ public class GameController : MonoBehaviour {
 	//------------------------------------------------------
 	// 屋台の設置モードかどうか確認
 	public bool CheckRewardYataiPut() {
-		if( 2 == m_Reward ) {
+		if( Config_Gnm.CONFIG_GNM_ADS_REWARD_YATAI == m_Reward ) {
 			return true;
 		}
 		return false;
@@ -1450,7 +1448,7 @@ public class GameController : MonoBehaviour {
 	}
 	//------------------------------------------------------
 	private int Get_Incentive_AddUnitCnt() {
-		return UnityEngine.Random.Range( 4, 6 );		// 4～5体追加
+		return UnityEngine.Random.Range( Config_Gnm.CONFIG_GNM_ADS_ADDUNIT_MIN, Config_Gnm.CONFIG_GNM_ADS_ADDUNIT_MAX );		// 4～5体追加
 	}
 	//------------------------------------------------------
 	// 報酬:ｷｬﾗ追加
@@ -1459,9 +1457,9 @@ public class GameController : MonoBehaviour {
 		UserGame		_UserGame = _Global.UD.data.game;
 		long		_nowUT = GameUtility.getNowUT();
 		
-		for( int i = 0; i<=6; i++ ) {	// 0番さくらも入れてやってください。
+		for( int i = 0; i<=Config_Gnm.CONFIG_GNM_YATAI_CNT_MAX; i++ ) {	// 0番さくらも入れてやってください。
 			string _unit_id;
-			if( i == 0) {
+			if( i == Config_Gnm.CONFIG_GNM_YATAI_NO_NORA) {
 				_unit_id = "unit_0012";	// さくら
 			} else {
 				if( _UserGame.userYataiData[i].unitId != "unit_ID_empty" ) {
@@ -1499,7 +1497,7 @@ public class GameController : MonoBehaviour {
 	//------------------------------------------------------
 	// イースターエッグシェーダー切り替え
 	private void ChangeShader_AdsChar( Game.SaveData.UserUnitData i_userUnitData, GameObject i_obj ) {
-		if( i_userUnitData.unitAds != 0 && (m_adsCharShader) ) {
+		if( i_userUnitData.unitAds != Config_Gnm.CONFIG_GNM_ADS_NON && (m_adsCharShader) ) {
 			Renderer _render = i_obj.GetFindChildAndComponent<Renderer>( "Item" );
 			if( _render ) {
 				_render.material.shader = m_adsCharShader;
@@ -1536,16 +1534,16 @@ public class GameController : MonoBehaviour {
 	// 指定のＧｎｍメッセージを閉じる
 	public void CheckGnmMessageClose( int i_type ) {
 		switch(i_type ) {
-			case 1:
+			case Config_Gnm.CONFIG_GNM_MSG_TYPE_INFO:
 				m_GnmInfo.CloseGnmMessage();
 				break;
-			case 2:
+			case Config_Gnm.CONFIG_GNM_MSG_TYPE_GETITEM:
 				m_DropId.CloseGnmMessage();
 				break;
-			case 3:
+			case Config_Gnm.CONFIG_GNM_MSG_TYPE_LVUPITEM:
 				m_LvupId.CloseGnmMessage();
 				break;
-			case 4:
+			case Config_Gnm.CONFIG_GNM_MSG_TYPE_YATAI_OPEN:
 				m_GnmYataiOpen.CloseGnmMessage();
 				break;
 		}
@@ -1557,7 +1555,7 @@ public class GameController : MonoBehaviour {
 		GlobalObjects g_instance = GlobalObjects.Instance;
 
 		GameObject _Template  = g_instance.GetClonePrefab( GlobalObjects.GamePrefab.pfGnmMsgModal );
-		GameObject _Modal = (GameObject)GameObject.Instantiate( _Template );
+		GameObject _Modal = GameObject.Instantiate( _Template );
 		return _Modal;
 	}
 	
@@ -1581,7 +1579,7 @@ public class GameController : MonoBehaviour {
 		GlobalObjects g_instance = GlobalObjects.Instance;
 
 		GameObject _Template  = g_instance.GetClonePrefab( GlobalObjects.GamePrefab.pfGnmInfoModal );
-		GameObject _Modal = (GameObject)GameObject.Instantiate( _Template );
+		GameObject _Modal = GameObject.Instantiate( _Template );
 		return _Modal;
 	}
 	
@@ -1602,31 +1600,31 @@ public class GameController : MonoBehaviour {
 	// シークレットミッション
 	public void SecretMisson_Check( int i_checkType, string i_unitId, int i_cnt ) {
 		switch( i_checkType){
-			case 1:
+			case Config_Gnm.CONFIG_GNM_MISSON_TYPE_ITEM_GET:
 				SecretMisson_Check_GetCnt( i_unitId, i_cnt );
 				break;
-			case 10:
+			case Config_Gnm.CONFIG_GNM_MISSON_TYPE_CHAR_GET:
 				SecretMisson_Check_GetCnt( i_unitId, i_cnt );
 				break;
-			case 20:
+			case Config_Gnm.CONFIG_GNM_MISSON_TYPE_ST_LV:
 				SecretMisson_Check_GnmLevel( i_unitId, i_cnt );
 				break;
-			case 2:
+			case Config_Gnm.CONFIG_GNM_MISSON_TYPE_ITEM_CMP:
 				SecretMisson_Check_ItemComplete( i_unitId, i_cnt );
 				break;
-			case 11:
+			case Config_Gnm.CONFIG_GNM_MISSON_TYPE_CHAR_CMP:
 				SecretMisson_Check_CharComplete( i_unitId, i_cnt );
 				break;
-			case 3:
+			case Config_Gnm.CONFIG_GNM_MISSON_TYPE_ITEM_PUT:
 				SecretMisson_Check_PutCnt( i_unitId, i_cnt );
 				break;
-			case 4:
+			case Config_Gnm.CONFIG_GNM_MISSON_TYPE_ITEM_LV:
 				SecretMisson_Check_ItemLevel( i_unitId, i_cnt );
 				break;
-			case 21:
+			case Config_Gnm.CONFIG_GNM_MISSON_TYPE_ST_YATAI:
 				SecretMisson_Check_Yatai( i_unitId, i_cnt );
 				break;
-			case 22:
+			case Config_Gnm.CONFIG_GNM_MISSON_TYPE_CHAR_ALIVE:
 				SecretMisson_Check_aliveChar( i_unitId, i_cnt );
 				break;
 			default:
@@ -1666,7 +1664,7 @@ public class GameController : MonoBehaviour {
 
 		//さくら専用ミッション
 		if( i_unitId == "unit_0012" ) {
-			SecretMisson_ChkCom_Cnt( 11, 1000, i_cnt );
+			SecretMisson_ChkCom_Cnt( Config_Gnm.CONFIG_GNM_MISSON_NO_YAKIMANJU, Config_Gnm.CONFIG_GNM_MISSON_CNT_YAKIMANJU, i_cnt );
 		}
 	}
 	//------------------------------------------------------
@@ -1684,7 +1682,7 @@ public class GameController : MonoBehaviour {
 				{
 					Game.SaveData.UserUnitInfo _itemInfo = GlobalObjects.Instance.UD.data.game.userUnitInfo[ _order.ofs ];
 					Game.AssetUnitMaster.Data _itemdata = GlobalObjects.Instance.UM.GetData(_itemInfo.unitId);
-					if( _itemdata.unit_type_base == 2 && _itemInfo.lib.unitLv == 3 ) {		// 屋台でレベル３以上のが
+					if( _itemdata.unit_type_base == 2 && _itemInfo.lib.unitLv == Config_Gnm.CONFIG_GNM_ITEM_LV_MAX ) {		// 屋台でレベル３以上のが
 						_chk_cnt += i_cnt - _itemdata.unlocks[1].collectNum;	// 100体益増殖完了
 					}
 				}
@@ -1701,11 +1699,11 @@ public class GameController : MonoBehaviour {
 		UserGame	_UserGame = GlobalObjects.Instance.UD.data.game;
 
 		//ミニを10体カンストすればクリア
-		if( _UserGame.gnm_karuta[40]==false ) {
+		if( _UserGame.gnm_karuta[Config_Gnm.CONFIG_GNM_MISSON_ITEM_LV]==false ) {
 			if( i_unitId != "unit_0018" ) {									// 屋台以外に限定
 				UserUnitInfo _UserUnitInfo = GlobalObjects.Instance.UD.GetUnitInfo( i_unitId);
-				if( _UserUnitInfo.lib.unitLv >= 3 ) {	// レベル最大値まで増殖させえた
-					SecretMissonClear(40);
+				if( _UserUnitInfo.lib.unitLv >= Config_Gnm.CONFIG_GNM_ITEM_LV_MAX ) {	// レベル最大値まで増殖させえた
+					SecretMissonClear(Config_Gnm.CONFIG_GNM_MISSON_ITEM_LV);
 				}
 			}
 		}
@@ -1721,7 +1719,7 @@ public class GameController : MonoBehaviour {
 		MissonData[] _datas = new MissonData[] {
 			new MissonData(37, 5),//力と夢
 			new MissonData(38, 50),
-			new MissonData(39, 99)//寿命
+			new MissonData(39, Config_Gnm.CONFIG_GNM_LV_LIMIT)//寿命
 		};
 
 		foreach( MissonData _data in _datas ) {
@@ -1737,7 +1735,7 @@ public class GameController : MonoBehaviour {
 	// 指定IDが設置されているか確認(屋台)
 	private bool CheckYataiItem( string i_unitId ){
 		UserGame	_UserGame = GlobalObjects.Instance.UD.data.game;
-		for( int i = 1; i <= 6; i++) {
+		for( int i = Config_Gnm.CONFIG_GNM_YATAI_NML_FIRST; i <= Config_Gnm.CONFIG_GNM_YATAI_CNT_MAX; i++) {
 			if( _UserGame.userYataiData[i].unitId == i_unitId ) {
 				return true;
 			}
@@ -1772,18 +1770,18 @@ public class GameController : MonoBehaviour {
 	public void SecretMisson_Check_Yatai( string i_unitId, int i_cnt ) {
 		UserGame	_UserGame = GlobalObjects.Instance.UD.data.game;
 		Game.AssetUnitMaster.Data	_UnitData = GlobalObjects.Instance.UM.GetData( i_unitId );
-		int _cid = _UnitData.unlocks[2].misson;
-		if( _cid == 32 &&  _UserGame.gnm_karuta[32]==false ) {
+		int _misNo = _UnitData.unlocks[2].misson;
+		if( _misNo == Config_Gnm.CONFIG_GNM_MISSON_PUT_01 &&  _UserGame.gnm_karuta[Config_Gnm.CONFIG_GNM_MISSON_PUT_01]==false ) {
 			string[] _id_ptn = {
 				"unit_0005",
 				"unit_0006",
 				"unit_0010",
 			};
 			if( CheckYataiItem_AllPut( _id_ptn ) ) {
-					SecretMissonClear(32);
+					SecretMissonClear(Config_Gnm.CONFIG_GNM_MISSON_PUT_01);
 			}
 		}
-		if( _cid == 33 && _UserGame.gnm_karuta[33]==false ) {
+		if( _misNo == Config_Gnm.CONFIG_GNM_MISSON_PUT_02 && _UserGame.gnm_karuta[Config_Gnm.CONFIG_GNM_MISSON_PUT_02]==false ) {
 			string[] _id_ptn = {
 				"unit_0001",
 				"unit_0007",
@@ -1792,10 +1790,10 @@ public class GameController : MonoBehaviour {
 				"unit_0008",
 			};
 			if( CheckYataiItem_AllPut( _id_ptn ) ) {
-					SecretMissonClear(33);
+					SecretMissonClear(Config_Gnm.CONFIG_GNM_MISSON_PUT_02);
 			}
 		}
-		if( _cid == 34 && _UserGame.gnm_karuta[34]==false ) {
+		if( _misNo == Config_Gnm.CONFIG_GNM_MISSON_PUT_03 && _UserGame.gnm_karuta[Config_Gnm.CONFIG_GNM_MISSON_PUT_03]==false ) {
 			string[] _id_ptn = {
 				"unit_0017",		// 冥土ガチャ
 				"unit_0012",
@@ -1803,7 +1801,7 @@ public class GameController : MonoBehaviour {
 				"unit_0014",		// 月
 			};
 			if( CheckYataiItem_AllPut( _id_ptn ) ) {
-					SecretMissonClear(34);
+					SecretMissonClear(Config_Gnm.CONFIG_GNM_MISSON_PUT_03);
 			}
 		}
 	}
@@ -1812,8 +1810,8 @@ public class GameController : MonoBehaviour {
 	public void SecretMisson_Check_aliveChar( string i_unitId, int i_cnt ) {
 		UserGame	_UserGame = GlobalObjects.Instance.UD.data.game;
 		Game.AssetUnitMaster.Data	_UnitData = GlobalObjects.Instance.UM.GetData( i_unitId );
-		int _cid = _UnitData.unlocks[1].misson;
-		if( _cid == 35 &&  _UserGame.gnm_karuta[35]==false ) {
+		int _misNo = _UnitData.unlocks[1].misson;
+		if( _misNo == Config_Gnm.CONFIG_GNM_MISSON_ALIVE_01 &&  _UserGame.gnm_karuta[Config_Gnm.CONFIG_GNM_MISSON_ALIVE_01]==false ) {
 			string[] _id_ptn = {
 				"unit_0033",//魔王
 				"unit_0034",//聖女
@@ -1822,11 +1820,11 @@ public class GameController : MonoBehaviour {
 				"unit_0030",
 			};
 			if( CheckChaar_AllALive( _id_ptn ) ) {
-					SecretMissonClear(35);
+					SecretMissonClear(Config_Gnm.CONFIG_GNM_MISSON_ALIVE_01);
 			}
 		}
-		_cid = _UnitData.unlocks[2].misson;
-		if( _cid == 36 &&  _UserGame.gnm_karuta[36]==false ) {
+		_misNo = _UnitData.unlocks[2].misson;
+		if( _misNo == Config_Gnm.CONFIG_GNM_MISSON_ALIVE_02 &&  _UserGame.gnm_karuta[Config_Gnm.CONFIG_GNM_MISSON_ALIVE_02]==false ) {
 			string[] _id_ptn = {
 				"unit_0031",
 				"unit_0032",
@@ -1834,7 +1832,7 @@ public class GameController : MonoBehaviour {
 				"unit_0038",
 			};
 			if( CheckChaar_AllALive( _id_ptn ) ) {
-					SecretMissonClear(36);
+					SecretMissonClear(Config_Gnm.CONFIG_GNM_MISSON_ALIVE_02);
 			}
 		}
 	}
@@ -1842,7 +1840,7 @@ public class GameController : MonoBehaviour {
 	// キャラ図鑑の確認
 	public void SecretMisson_Check_CharComplete( string i_unitId, int i_cnt ) {
 		MissonData[] _datas = new MissonData[] {
-			new MissonData(44, 24)
+			new MissonData(44, Config_Gnm.CONFIG_GNM_DATACNT_CHAR_MAX)
 		};
 
 		foreach( MissonData _data in _datas ) {
@@ -1857,7 +1855,7 @@ public class GameController : MonoBehaviour {
 	// 道具図鑑
 	public void SecretMisson_Check_ItemComplete( string i_unitId, int i_cnt ) {
 		MissonData[] _datas = new MissonData[] {
-			new MissonData(43, 20)
+			new MissonData(43, Config_Gnm.CONFIG_GNM_DATACNT_ITEM_MAX)
 		};
 
 		foreach( MissonData _data in _datas ) {
@@ -1905,7 +1903,7 @@ public class GameController : MonoBehaviour {
 			pos = MainCamera.ScreenToWorldPoint( pos );
 			GameObject _Template  = GlobalObjects.Instance.GetClonePrefab( GlobalObjects.GamePrefab.pfTouchMark );
 			if( _Template != null ) {
-				GameObject _GameObject = GameObject.Instantiate( _Template ) as GameObject;
+				GameObject _GameObject = GameObject.Instantiate( _Template );
 				_GameObject.transform.localPosition = pos;
 			}
 		}
@@ -1969,7 +1967,7 @@ public class GameController : MonoBehaviour {
 		// 1.屋台営業終了
 		int _max = 0;
 		UserGame	_UserGame = GlobalObjects.Instance.UD.data.game;
-		for( int i = 1; i <= 6; i++) {
+		for( int i = Config_Gnm.CONFIG_GNM_YATAI_NML_FIRST; i <= Config_Gnm.CONFIG_GNM_YATAI_CNT_MAX; i++) {
 			// 屋台が動いていてまだ動作中の時間（この場合は1～3秒の取りこぼしも防げる）
 			if( ( _UserGame.userYataiData[i].unitId != "unit_ID_empty" ) && ( _UserGame.userYataiData[i].endTime > _nowUT ) ) {
 				// 残り時間の確認
@@ -1984,18 +1982,18 @@ public class GameController : MonoBehaviour {
 			// ローカルpushを入れる
 			LocalNotificationManager.SetNotificationRepeat( _max,
 					0, 		// 周期は指定しない、1はform_now
-					GlobalObjects.Instance.MsgMaster.GetText("KEY_Gnm_PushText_YataiEnd"),0);
+					GlobalObjects.Instance.MsgMaster.GetText("KEY_Gnm_PushText_YataiEnd"),Config_Gnm.CONFIG_GNM_PUSH_YATAI_END);
 		}
 
 
 		// 2.追加枠解放
 		TimeSpan _tmp_time = _UserGame.gnm_exItemAddtime - DateTime.Now;
-		int _tmp_time2 = (int)_tmp_time.TotalSeconds;
+		int _exItemAddSec = (int)_tmp_time.TotalSeconds;
 		if( _tmp_time.TotalSeconds > 0 ) {
-			int _tmp_span = (24 * 60 * 60);		// 時間はor有効期限
-			LocalNotificationManager.SetNotificationRepeat( _tmp_time2,
+			int _tmp_span = Config_Gnm.CONFIG_GNM_EXITEM_ADD_REPEAT;		// 時間はor有効期限
+			LocalNotificationManager.SetNotificationRepeat( _exItemAddSec,
 					_tmp_span, 		// 周期は1日
-					GlobalObjects.Instance.MsgMaster.GetText("KEY_Gnm_PushText_ExItemAdd"),1);
+					GlobalObjects.Instance.MsgMaster.GetText("KEY_Gnm_PushText_ExItemAdd"),Config_Gnm.CONFIG_GNM_PUSH_EXITEM_ADD);
 		}
 	}
 }
