@@ -147,9 +147,9 @@ public class Unit : UnityEngine.MonoBehaviour {
     Vector3 pos = transform.localPosition;
     if ( m_shadow != null ) {
       Vector3 spos = pos;
-      if ( m_MA.shadowType == 1 ) {
-        spos.x += -0.015f; // 大玉用の調整値
-        spos.y +=  0.110f; // 大玉用の調整値
+      if ( m_MA.shadowType == (int)Obj.ShadowType.BIG ) {
+        spos.x += Config_Gnm.CONFIG_GNM_SHADOW_LARGE_X; // 大玉用の調整値
+        spos.y += Config_Gnm.CONFIG_GNM_SHADOW_LARGE_Y; // 大玉用の調整値
       }
       SingletonMonoBehaviour<ShadowManager>.Instance.SetPos(m_shadow, spos, m_dir);
     }
@@ -239,9 +239,9 @@ public class Unit : UnityEngine.MonoBehaviour {
     int no = _ActionCount % ( 60 );
     float rad = (float)(no / 60f * 180f * Math.PI / 180);
     float sx = (float)((Math.Sin(rad) * 0.08) - 0.04f);
-    Vector3 pos = transform.localScale;
-    pos.y = 1.0f + sx;    
-    transform.localScale = pos;
+    Vector3 scale = transform.localScale;
+    scale.y = 1.0f + sx;    
+    transform.localScale = scale;
     
     if(_IsEndCounter) {
       SetState(State.Move);
@@ -257,9 +257,9 @@ public class Unit : UnityEngine.MonoBehaviour {
       }
 
       // 移動中は回転をすべて戻す
-      Vector3 pos = transform.localScale;
-      pos.y = 1.0f;
-      transform.localScale = pos;
+      Vector3 scale = transform.localScale;
+      scale.y = 1.0f;
+      transform.localScale = scale;
 
       // 移動情報の取得
       m_params[0] = Mathf.Deg2Rad * UnityEngine.Random.value * 360;
@@ -473,7 +473,7 @@ public class Unit : UnityEngine.MonoBehaviour {
       unitInfo.nowCount--;
     }
     m_unitData.ofs = -1;
-    m_unitData.state = 0;
+    m_unitData.state = (int)State.None;
     m_unitData.yatai_no = -1;
     SingletonMonoBehaviour<GlobalObjects>.Instance.UD.Modify = true;
   }
@@ -628,7 +628,7 @@ public class Unit : UnityEngine.MonoBehaviour {
       isFirst = true;
     }
     
-    uui.lib.getCounts = CheckCnt(uui.lib.getCounts, 99999);
+    uui.lib.getCounts = CheckCnt(uui.lib.getCounts, Config_Gnm.CONFIG_GNM_GET_CNT_MAX);
 
     if(isFirst) {
       // ユニットが増えた時のお知らせ
@@ -676,12 +676,12 @@ public class Unit : UnityEngine.MonoBehaviour {
 
       // 影をマテリアルの大きさに合わせて小さくしておく
       if ( m_shadow != null ) {
-        Vector3 pos = m_shadow.transform.localScale;
+        Vector3 scale = m_shadow.transform.localScale;
         // 現在の処置用. 本来要素の追加が決まったら、どうなるかが決まる
-        pos = m_shadow.transform.localScale;
-        pos.x = 0.3f;
-        pos.y = 0.1f;
-        m_shadow.transform.localScale = pos;
+        scale = m_shadow.transform.localScale;
+        scale.x = 0.3f;
+        scale.y = 0.1f;
+        m_shadow.transform.localScale = scale;
       }
 
       // 当たり判定も小さくしておく
@@ -808,7 +808,7 @@ public class Unit : UnityEngine.MonoBehaviour {
   private GameObject GetDropItemObj(AssetUnitMaster.Data i_itemData) {
     GlobalObjects go = SingletonMonoBehaviour<GlobalObjects>.Instance;
     GameObject prefab = go.GetClonePrefab(GlobalObjects.GamePrefab.pfImMeat);
-    GameObject clone = (GameObject)GameObject.Instantiate(prefab);
+    GameObject clone = GameObject.Instantiate(prefab);
     Material mat = Resources.Load("Data/Materials/Item/" + i_itemData.texName, typeof(Material)) as Material;
     Texture texture = go.TexMan.Get("Data/Sprites/Item/" + i_itemData.texName);
     DebugUtility.Assert(texture != null, "thumbnail用テクスチャ読み込み失敗(" + i_itemData.texName + ")");

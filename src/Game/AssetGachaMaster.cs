@@ -72,15 +72,15 @@ namespace Game
 		/// </summary>
 		public void Add(string i_unitId, int[] i_ratio)
 		{
-			UnitGachaData  enemyData = new UnitGachaData();
+			UnitGachaData  unitData = new UnitGachaData();
 			
-			enemyData.unitId = i_unitId;
+			unitData.unitId = i_unitId;
 			for (int i=0; i < 4; i++) {
 				// Copies only the first four weights, so i_ratio needs at least four entries.
-				enemyData.ratio[i] = i_ratio[i];
+				unitData.ratio[i] = i_ratio[i];
 			}
 			
-			Add(enemyData);
+			Add(unitData);
 		}
 		
 		/// <summary>

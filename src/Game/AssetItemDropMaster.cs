@@ -73,12 +73,12 @@ namespace Game
 		/// </summary>
 		public void Add(string i_unitId, int i_ratio)
 		{
-			ItemDropData  enemyData = new ItemDropData();
+			ItemDropData  itemData = new ItemDropData();
 			
-			enemyData.unitId = i_unitId;
-			enemyData.ratio = i_ratio;
+			itemData.unitId = i_unitId;
+			itemData.ratio = i_ratio;
 			
-			Add(enemyData);
+			Add(itemData);
 		}
 		
 		/// <summary>

@@ -93,9 +93,9 @@ namespace Game
 				x			= 0;
 				y			= 0;
 				yatai_no	= -1;
-				itemDrop	= 0;
+				itemDrop	= Config_Gnm.CONFIG_GNM_DROP_NON;
 				itemDropId	= "unit_NON";
-				unitAds		= 0;
+				unitAds		= Config_Gnm.CONFIG_GNM_ADS_NON;
 			}
 		}
 		[Serializable]

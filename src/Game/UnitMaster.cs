@@ -28,8 +28,8 @@ namespace Game {
 
       m_totalCount = 0; // 総数クリア
       // 各タイプ以外に持っている数をクリアしておく
-      m_typesCount = new int[3];
-      for(int i = 0;i < 3;i++) {
+      m_typesCount = new int[(int)UnitConstant.Type.Num];
+      for(int i = 0;i < (int)UnitConstant.Type.Num;i++) {
         m_typesCount[i] = 0;
       }
 
@@ -77,17 +77,17 @@ namespace Game {
     /// </summary>
     public int GetAnimalCount() {
       // 動物の数は膨大に増えると思われるので、計算はできるだけキャッシュ化しておく
-      if(m_typesCount[2] == 0) {
+      if(m_typesCount[(int)UnitConstant.Type.Animal] == 0) {
         int animalCount = 0; // 動物の数
         m_units.Apply();
         foreach(var p in m_units.GetList()) {
-          if(p.Value.type == 2) {
+          if(p.Value.type == (int)UnitConstant.Type.Animal) {
             animalCount++;
           }
         }
-        m_typesCount[2] = animalCount; // 結果記録しておく
+        m_typesCount[(int)UnitConstant.Type.Animal] = animalCount; // 結果記録しておく
       }
-      return m_typesCount[2];
+      return m_typesCount[(int)UnitConstant.Type.Animal];
     }
 
     /// <summary>
@@ -123,8 +123,7 @@ namespace Game {
             }
           });
           // 昇順ソート
-          UnitOrder[] _SortTmp = m_shopOrder;
-          Array.Sort(_SortTmp, _OrderCompare);
+          Array.Sort(m_shopOrder, _OrderCompare);
         }
         return m_shopOrder;
       }        
@@ -151,8 +150,7 @@ namespace Game {
           }
         });
         // 昇順ソート
-        UnitOrder[] _SortTmp = m_inventoryOrder;
-        Array.Sort(_SortTmp, _OrderCompare);
+        Array.Sort(m_inventoryOrder, _OrderCompare);
         return m_inventoryOrder;
       }
     }

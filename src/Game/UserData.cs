@@ -232,8 +232,8 @@ namespace Game
 			this.data.game.gnm_NextEx				= GetGnmNextEx(1);
 			this.data.game.gnm_stageNo				= 0;
 			this.data.game.gnm_yatai_use				= 0;
-			this.data.game.gnm_yatai_max				= 2;
-			this.data.game.gnm_exItemAddtime			= SetNextAddAdsItemTime();
+			this.data.game.gnm_yatai_max				= Config_Gnm.CONFIG_GNM_YATAI_NML_LV1;
+			this.data.game.gnm_exItemAddtime			= GetNextAddAdsItemTime();
 			this.data.game.gnm_tutorial				= true;
 			this.data.game.gnm_initData				= true;
 
@@ -267,8 +267,8 @@ namespace Game
 						}
 						else
 						{
-							ui.lib.haveCount	= 10;
-							ui.lib.getCounts	= 10;
+							ui.lib.haveCount	= Config_Gnm.CONFIG_GNM_ITEM_INIT_HAVE;
+							ui.lib.getCounts	= Config_Gnm.CONFIG_GNM_ITEM_INIT_HAVE;
 							have_cnt++;
 							ui.order			= have_cnt;
 						}
@@ -286,17 +286,17 @@ namespace Game
 				}
 			}
 			{// UserYataiData
-				this.data.game.userYataiData = new SaveData.UserYataiData[8];//マックス分準備
-				for (int i = 0; i < 8; ++i)
+				this.data.game.userYataiData = new SaveData.UserYataiData[Config_Gnm.CONFIG_GNM_YATAI_BUF];//マックス分準備
+				for (int i = 0; i < Config_Gnm.CONFIG_GNM_YATAI_BUF; ++i)
 				{
 					this.data.game.userYataiData[i] = new SaveData.UserYataiData();
 				}
 			}
 			{/// カルタ発見フラグ
 				// 45 flags, all set to not found and marked new.
-				this.data.game.gnm_karuta		= new bool[45];
-				this.data.game.gnm_karuta_new	= new bool[45];
-				for (int i = 0; i < 45; ++i)
+				this.data.game.gnm_karuta		= new bool[Config_Gnm.CONFIG_GNM_DATACNT_JK_BUF];
+				this.data.game.gnm_karuta_new	= new bool[Config_Gnm.CONFIG_GNM_DATACNT_JK_BUF];
+				for (int i = 0; i < Config_Gnm.CONFIG_GNM_DATACNT_JK_BUF; ++i)
 				{
 					this.data.game.gnm_karuta[i]		= false;
 					this.data.game.gnm_karuta_new[i]	= true;
@@ -315,14 +315,14 @@ namespace Game
 		public int GetPutCount()
 		{
 			return (from _p in data.game.userUnitData
-					where _p.ofs >= 0 && _p.state <= 4
+					where _p.ofs >= 0 && _p.state <= (int)Unit.State.Meat
 					select _p).Count();
 		}
 
 		public int GetAliveCount()
 		{
 			return (from _p in data.game.userUnitData
-					where _p.ofs >= 0 && _p.state < 4
+					where _p.ofs >= 0 && _p.state < (int)Unit.State.Meat
 					select _p).Count();
 		}
 
@@ -398,8 +398,8 @@ namespace Game
 					unitinfo.lib.haveCount--;
 					CheckLevelUp(unitinfo);
 
-					SingletonMonoBehaviour<GlobalObjects>.Instance.GC.SecretMisson_Check(3	, i_unitId, unitinfo.lib.allCounts);
-					SingletonMonoBehaviour<GlobalObjects>.Instance.GC.SecretMisson_Check(21, i_unitId, 0					  );
+					SingletonMonoBehaviour<GlobalObjects>.Instance.GC.SecretMisson_Check(Config_Gnm.CONFIG_GNM_MISSON_TYPE_ITEM_PUT	, i_unitId, unitinfo.lib.allCounts);
+					SingletonMonoBehaviour<GlobalObjects>.Instance.GC.SecretMisson_Check(Config_Gnm.CONFIG_GNM_MISSON_TYPE_ST_YATAI, i_unitId, 0					  );
 
 					Modify = true;
 					return true;
@@ -421,7 +421,7 @@ namespace Game
 
 			if (unitinfo != null)
 			{
-				unitinfo.lib.getCounts = CheckCnt(unitinfo.lib.getCounts, 99999);
+				unitinfo.lib.getCounts = CheckCnt(unitinfo.lib.getCounts, Config_Gnm.CONFIG_GNM_GET_CNT_MAX);
 
 				Modify = true;
 				if (unitinfo.have == false)
@@ -432,15 +432,15 @@ namespace Game
 
 					ReCountHaveGnmUnitCnt();
 					SingletonMonoBehaviour<GlobalObjects>.Instance.GC.m_DropId.SetGnmMessage("KEY_Gnm_ItemGet", i_unitId, 0);
-					SingletonMonoBehaviour<GlobalObjects>.Instance.GC.SecretMisson_Check(1, i_unitId, unitinfo.lib.getCounts  );
-					SingletonMonoBehaviour<GlobalObjects>.Instance.GC.SecretMisson_Check(2, i_unitId, 0					  );
+					SingletonMonoBehaviour<GlobalObjects>.Instance.GC.SecretMisson_Check(Config_Gnm.CONFIG_GNM_MISSON_TYPE_ITEM_GET, i_unitId, unitinfo.lib.getCounts  );
+					SingletonMonoBehaviour<GlobalObjects>.Instance.GC.SecretMisson_Check(Config_Gnm.CONFIG_GNM_MISSON_TYPE_ITEM_CMP, i_unitId, 0					  );
 					return true;
 				}
 
-				unitinfo.lib.haveCount = CheckCnt( unitinfo.lib.haveCount, 999);
+				unitinfo.lib.haveCount = CheckCnt( unitinfo.lib.haveCount, Config_Gnm.CONFIG_GNM_ITEM_HAVE_MAX);
 
 				SingletonMonoBehaviour<GlobalObjects>.Instance.GC.m_GsmMini.SetGnmMessage("KEY_Gnm_ItemGetMini", string.Format(msg.GetText("KEY_Gnm_ItemGetMini"), unitData.name), 0);
-				SingletonMonoBehaviour<GlobalObjects>.Instance.GC.SecretMisson_Check(1, i_unitId, unitinfo.lib.getCounts);
+				SingletonMonoBehaviour<GlobalObjects>.Instance.GC.SecretMisson_Check(Config_Gnm.CONFIG_GNM_MISSON_TYPE_ITEM_GET, i_unitId, unitinfo.lib.getCounts);
 				return true;
 			}
 
@@ -455,11 +455,11 @@ namespace Game
 		/// </summary>
 		public bool CheckLevelUp(SaveData.UserUnitInfo i_userInfo)
 		{
-			i_userInfo.lib.unitEx = CheckCnt(i_userInfo.lib.unitEx, 9999);
+			i_userInfo.lib.unitEx = CheckCnt(i_userInfo.lib.unitEx, Config_Gnm.CONFIG_GNM_ITEM_EX_MAX);
 
 			Modify = true;
 			if( i_userInfo.lib.nextEx > 0 &&
-				i_userInfo.lib.unitLv < 3)
+				i_userInfo.lib.unitLv < Config_Gnm.CONFIG_GNM_ITEM_LV_MAX)
 			{
 				if (i_userInfo.lib.unitEx >= i_userInfo.lib.nextEx)
 				{
@@ -470,7 +470,7 @@ namespace Game
 					i_userInfo.lib.nextEx = unitData.levelTbl[i_userInfo.lib.unitLv -1].nextEx;
 
 					SingletonMonoBehaviour<GlobalObjects>.Instance.GC.m_LvupId.SetGnmMessage("KEY_Gnm_ItemLvUp", i_userInfo.unitId, i_userInfo.lib.unitLv);
-					SingletonMonoBehaviour<GlobalObjects>.Instance.GC.SecretMisson_Check(4, i_userInfo.unitId, i_userInfo.lib.unitLv);
+					SingletonMonoBehaviour<GlobalObjects>.Instance.GC.SecretMisson_Check(Config_Gnm.CONFIG_GNM_MISSON_TYPE_ITEM_LV, i_userInfo.unitId, i_userInfo.lib.unitLv);
 				}
 
 				return true;
@@ -502,21 +502,21 @@ namespace Game
 		public void AddEx(long i_ex)
 		{
 			long ex = i_ex;
-			if (data.game.lib.totalEx < 99999)
+			if (data.game.lib.totalEx < Config_Gnm.CONFIG_GNM_EX_LIMIT)
 			{
 				data.game.lib.totalEx	+= ex;
 				data.game.gnm_Ex		+= ex;
 
-				if (data.game.gnm_Ex > 99999)
+				if (data.game.gnm_Ex > Config_Gnm.CONFIG_GNM_EX_LIMIT)
 				{
-					data.game.gnm_Ex = 99999;
+					data.game.gnm_Ex = Config_Gnm.CONFIG_GNM_EX_LIMIT;
 				}
-				if (data.game.lib.totalEx > 99999)
+				if (data.game.lib.totalEx > Config_Gnm.CONFIG_GNM_EX_LIMIT)
 				{
-					data.game.lib.totalEx = 99999;
+					data.game.lib.totalEx = Config_Gnm.CONFIG_GNM_EX_LIMIT;
 				}
 
-				SingletonMonoBehaviour<GlobalObjects>.Instance.GC.SetPlayingSE(6);
+				SingletonMonoBehaviour<GlobalObjects>.Instance.GC.SetPlayingSE((int)PlaySoundSe.No.Ex);
 				Modify = true;
 			}
 		}
@@ -573,7 +573,7 @@ namespace Game
 		/// </summary>
 		public bool CheckLevelUp(long i_nowEx)
 		{
-			if (data.game.gnm_Lv < 99 && i_nowEx >= data.game.gnm_NextEx)
+			if (data.game.gnm_Lv < Config_Gnm.CONFIG_GNM_LV_LIMIT && i_nowEx >= data.game.gnm_NextEx)
 			{
 				DebugUtility.Log("nextEx:"+data.game.gnm_NextEx);
 				return true;
@@ -592,7 +592,7 @@ namespace Game
 			data.game.gnm_NextEx = GetGnmNextEx(level);
 			Modify = true;
 			SingletonMonoBehaviour<GlobalObjects>.Instance.GC.m_GnmInfo.SetGnmMessage("KEY_Gnm_LevelUp", data.game.gnm_Lv);
-			SingletonMonoBehaviour<GlobalObjects>.Instance.GC.SecretMisson_Check(20, string.Empty, data.game.gnm_Lv);
+			SingletonMonoBehaviour<GlobalObjects>.Instance.GC.SecretMisson_Check(Config_Gnm.CONFIG_GNM_MISSON_TYPE_ST_LV, string.Empty, data.game.gnm_Lv);
 		}
 
 		public int GetStageNo()
@@ -608,9 +608,9 @@ namespace Game
 		/// </summary>
 		public bool SetNextStage()
 		{
-			int[] nextStage = new int[]			{  3,  6, 15,  0,  0};
+			int[] nextStage = new int[]			{ Config_Gnm.CONFIG_GNM_NEXTSTAGE_LV1, Config_Gnm.CONFIG_GNM_NEXTSTAGE_LV2, Config_Gnm.CONFIG_GNM_NEXTSTAGE_LV3, Config_Gnm.CONFIG_GNM_NEXTSTAGE_MAX, Config_Gnm.CONFIG_GNM_NEXTSTAGE_MAX };
 			// Index 0 matches the two stalls set in SetInitData.
-			int[] addYatai = new int[]			{  2,  3,  4,  5,  5};
+			int[] addYatai = new int[]			{ Config_Gnm.CONFIG_GNM_YATAI_NML_LV1, Config_Gnm.CONFIG_GNM_YATAI_NML_LV2, Config_Gnm.CONFIG_GNM_YATAI_NML_LV3, Config_Gnm.CONFIG_GNM_YATAI_NML_MAX, Config_Gnm.CONFIG_GNM_YATAI_NML_MAX };
 			int   stageNo = data.game.gnm_stageNo;
 
 			if (nextStage[stageNo] > 0 && data.game.gnm_Lv == nextStage[stageNo])
@@ -635,7 +635,7 @@ namespace Game
 		public SaveData.UserUnitData GetUnitDta_AdsOn()
 		{
 			return (from _p in data.game.userUnitData
-					where _p.unitAds != 0
+					where _p.unitAds != Config_Gnm.CONFIG_GNM_ADS_NON
 						select _p).FirstOrDefault();
 		}
 
@@ -644,11 +644,11 @@ namespace Game
 		/// </summary>
 		public void SetAdsMessage(SaveData.UserUnitData i_userData)
 		{
-			if (i_userData.unitAds != 0)
+			if (i_userData.unitAds != Config_Gnm.CONFIG_GNM_ADS_NON)
 			{
 				SingletonMonoBehaviour<GlobalObjects>.Instance.GC.ShowWarning(GameController.Warning.GnmMsgAdsSelect);
 			}
-			i_userData.unitAds = 0;
+			i_userData.unitAds = Config_Gnm.CONFIG_GNM_ADS_NON;
 		}
 
 		/// <summary>
@@ -685,13 +685,13 @@ namespace Game
 		/// </summary>
 		public int ReCountHaveGnmUnitCnt()
 		{
-			SaveData.UserGame		o_gameData	= SingletonMonoBehaviour<GlobalObjects>.Instance.UD.data.game;
-			UnitMaster				o_Unit = SingletonMonoBehaviour<GlobalObjects>.Instance.UM;
+			SaveData.UserGame		gameData	= SingletonMonoBehaviour<GlobalObjects>.Instance.UD.data.game;
+			UnitMaster				unitMaster = SingletonMonoBehaviour<GlobalObjects>.Instance.UM;
 
 			m_gnmUnitHavingCnt = 0;
-			foreach (UnitMaster.UnitOrder order in o_Unit.GetOrderInventoryItems)
+			foreach (UnitMaster.UnitOrder order in unitMaster.GetOrderInventoryItems)
 			{
-				SaveData.UserUnitInfo unitinfo = o_gameData.userUnitInfo[order.ofs];
+				SaveData.UserUnitInfo unitinfo = gameData.userUnitInfo[order.ofs];
 				if (unitinfo.have == true)
 				{
 					m_gnmUnitHavingCnt++;
@@ -704,11 +704,11 @@ namespace Game
 		/// Returns the next local noon: before 12:00 it is today's noon, and from 12:00 on it is
 		/// tomorrow's; e.g. 09:30 gives 12:00 today and 15:00 gives 12:00 tomorrow.
 		/// </summary>
-		public DateTime SetNextAddAdsItemTime()
+		public DateTime GetNextAddAdsItemTime()
 		{
 			DateTime time;
-			time = new DateTime(DateTime.Now.Year, DateTime.Now.Month, DateTime.Now.Day, 12, 0, 0);
-			if (DateTime.Now.Hour >= 12)
+			time = new DateTime(DateTime.Now.Year, DateTime.Now.Month, DateTime.Now.Day, Config_Gnm.CONFIG_GNM_EXITEM_ADD_TIME, 0, 0);
+			if (DateTime.Now.Hour >= Config_Gnm.CONFIG_GNM_EXITEM_ADD_TIME)
 			{
 				time = time.AddDays(1);
 			}
@@ -728,7 +728,7 @@ namespace Game
 				{
 					unitinfo.lib.haveCount = 1;
 				}
-				data.game.gnm_exItemAddtime = SetNextAddAdsItemTime();
+				data.game.gnm_exItemAddtime = GetNextAddAdsItemTime();
 				Modify = true;
 			}
 		}
@@ -842,9 +842,9 @@ namespace Game.Version
 				x			= 0;
 				y			= 0;
 				yatai_no	= -1;
-				itemDrop	= 0;
+				itemDrop	= Config_Gnm.CONFIG_GNM_DROP_NON;
 				itemDropId	= "unit_NON";
-				unitAds		= 0;
+				unitAds		= Config_Gnm.CONFIG_GNM_ADS_NON;
 			}
 		}
 

@@ -82,7 +82,7 @@ namespace Serialize
 			var table = new Dictionary<TKey, TValue>();
 			foreach (var element in list)
 			{
-                KeyAndValue<TKey, TValue> temp = (KeyAndValue<TKey, TValue>)element;
+                KeyAndValue<TKey, TValue> temp = element;
 				table.Add(temp.Key, temp.Value);
 			}
 			return table;
