@@ -106,11 +106,11 @@ public class ModalBaseNoBack : ObjectBase
                 break;
         }
 
-        Vector3 _va = this.transform.localPosition;
-        _va.x = Mathf.Lerp(_from.x, _to.x, i_value);
-        _va.y = Mathf.Lerp(_from.y, _to.y, i_value);
+        Vector3 _pos = this.transform.localPosition;
+        _pos.x = Mathf.Lerp(_from.x, _to.x, i_value);
+        _pos.y = Mathf.Lerp(_from.y, _to.y, i_value);
 
-        this.transform.localPosition = _va;
+        this.transform.localPosition = _pos;
     }
     #endregion
 

@@ -24,9 +24,9 @@ public class ModalScrollViewItem : ObjectBase
     public GameObject SetThumbnail(string i_unitId)
     {
         GameObject _thumb = NGUITools.AddChild(Thumb, GO.GetClonePrefab(Game.GlobalObjects.GamePrefab.pfThumbnail));
-        Thumbnail _c = _thumb.GetComponent<Thumbnail>();
-        _c.SetUnitID(i_unitId);
-        _c.isShadow = false;
+        Thumbnail _thumbnail = _thumb.GetComponent<Thumbnail>();
+        _thumbnail.SetUnitID(i_unitId);
+        _thumbnail.isShadow = false;
         return _thumb;
     }
 

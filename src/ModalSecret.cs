@@ -23,7 +23,7 @@ public class ModalSecret : ModalBase
 		get { return m_isSecretListUpdate; }
 		set {
 			m_isSecretListUpdate = value;
-			if( m_isSecretListUpdate == true ){ m_secretListUpdateStep = 0; }
+			if( m_isSecretListUpdate == true ){ m_secretListUpdateStep = Config_Gnm.SECRET_FUNC_NON; }
 		}
 	}
 	public GameObject LeftPageButton {
@@ -44,9 +44,9 @@ public class ModalSecret : ModalBase
 		m_secretNo = 0;
 		UserData userData = GlobalObjects.Instance.UD;
 		m_lastNo = userData.GetGnmLv() + 1;
-		SetZukanBtnEvent();	// 秘密のページ用ボタンイベント登録
+		SetSecretBtnEvent();	// 秘密のページ用ボタンイベント登録
 		SecretListUpdate = true;
-		m_secretListUpdateStep = 1;
+		m_secretListUpdateStep = Config_Gnm.SECRET_FUNC_MAKE;
 	}
 
 	protected override void _OnUpdate()
@@ -64,15 +64,15 @@ public class ModalSecret : ModalBase
 	public void RenewalSecretList()
 	{
 		switch( m_secretListUpdateStep ){
-			case 1:{	// 初期化
+			case Config_Gnm.SECRET_FUNC_MAKE:{	// 初期化
 					SetPageIndex();	// ページのセットアップ
 					setTitle();
 					SetUpBtnAll();	// ボタン一括セットアップ
 					SecretListUpdate = false;
 				}break;
-			case 2: {	// 秘密秘伝語録モーダル
+			case Config_Gnm.SECRET_FUNC_NEXTPAGE: {	// 秘密秘伝語録モーダル
 					SecretListUpdate = false;
-					m_secretListUpdateStep = 0;
+					m_secretListUpdateStep = Config_Gnm.SECRET_FUNC_NON;
 					SetSecretModal();
 				}break;
 		}
@@ -86,7 +86,7 @@ public class ModalSecret : ModalBase
 			m_page--;
 		}
 		SecretListUpdate = true;
-		m_secretListUpdateStep = 1;
+		m_secretListUpdateStep = Config_Gnm.SECRET_FUNC_MAKE;
 		PlaySeChange();
 	}
 
@@ -97,7 +97,7 @@ public class ModalSecret : ModalBase
 			m_page = 0;
 		}
 		SecretListUpdate = true;
-		m_secretListUpdateStep = 1;
+		m_secretListUpdateStep = Config_Gnm.SECRET_FUNC_MAKE;
 		PlaySeChange();
 	}
 
@@ -111,15 +111,15 @@ public class ModalSecret : ModalBase
 			m_page_max+=1;
 			m_dspItem_last = lastItem;
 		}else{	// あまりなし
-			m_dspItem_last = 8;
+			m_dspItem_last = Config_Gnm.CONFIG_GNM_SECRET_LIST_MAX;
 		}
 	}
 
 	/// <summary>ボタン番号から秘密秘伝語録番号取得</summary>
 	private int GetSecretNo(int i_btnIdx)
 	{
-		int secretNo = ( m_page*8 + 1 ) + i_btnIdx;
-		if(secretNo > 100) {
+		int secretNo = ( m_page*Config_Gnm.CONFIG_GNM_SECRET_LIST_MAX + 1 ) + i_btnIdx;
+		if(secretNo > Config_Gnm.CONFIG_GNM_SECRET_TEXT_MAX) {
 			secretNo = 0;
 		}
 		return secretNo;
@@ -136,7 +136,7 @@ public class ModalSecret : ModalBase
 	/// <summary>ボタンアクティブ判定と付け替え</summary>
 	public void SetUpBtnAll()
 	{
-		int dspItemMax = 8;
+		int dspItemMax = Config_Gnm.CONFIG_GNM_SECRET_LIST_MAX;
 		if(m_page == m_page_max-1){	// 最終ページ処理
 			dspItemMax = m_dspItem_last;
 		}
@@ -147,7 +147,7 @@ public class ModalSecret : ModalBase
 		string countText;
 		GameObject on;
 		GameObject off;
-		for(int i=0; i<8; ++i){
+		for(int i=0; i<Config_Gnm.CONFIG_GNM_SECRET_LIST_MAX; ++i){
 			bool setup = false;
 			btnParent = GameExtention.FindChild(gameObject, "PanelBtn"+string.Format("{0:00}",(i)));	// ボタン
 			if(btnParent != null){
@@ -175,8 +175,8 @@ public class ModalSecret : ModalBase
 		}
 	}
 
-	public void SetZukanBtnEvent(){	// ページ毎のイベント更新
-		for(int i=0; i<8; ++i){
+	public void SetSecretBtnEvent(){	// ページ毎のイベント更新
+		for(int i=0; i<Config_Gnm.CONFIG_GNM_SECRET_LIST_MAX; ++i){
 			string pathName = "PanelBtn"+string.Format("{0:00}",(i));	// ボタン
 			GameObject btn = GameExtention.FindChild(gameObject, pathName);
 			if (btn != null) {
@@ -195,10 +195,9 @@ public class ModalSecret : ModalBase
 		if( CheckBtnActive(secretNo) ) {
 			m_secretNo = secretNo;
 			SecretListUpdate = true;
-			m_secretListUpdateStep = 2;
+			m_secretListUpdateStep = Config_Gnm.SECRET_FUNC_NEXTPAGE;
 			// 背景
-			var childObj = Instantiate(Resources.Load("Data/NGUI/Prefabs/00_common/SecretBack")) as GameObject;
-			m_back = childObj;
+			m_back = Instantiate(Resources.Load("Data/NGUI/Prefabs/00_common/SecretBack")) as GameObject;
 		}
 	}
 
@@ -218,15 +217,13 @@ public class ModalSecret : ModalBase
 			ModalSecretShow modalSecretShow = childObj.GetComponent<ModalSecretShow>();
 			modalSecretShow.SetModalData( childObj, m_secretNo );
 			PlaySeButtonOn();
-			var modSecret = childObj.GetComponent<ModalSecretShow>();
-			modSecret.SetResultCallback((ModalBase modal, int result) => {
-				ModalSecretShow.ResultNo _result = (ModalSecretShow.ResultNo)result;
-				switch( _result ){
+			modalSecretShow.SetResultCallback((ModalBase modal, int result) => {
+				switch( (ModalSecretShow.ResultNo)result ){
 					case ModalSecretShow.ResultNo.Home:{
 							// モーダル消す
 							m_secretNo = 0;
 							SecretListUpdate = false;
-							m_secretListUpdateStep = 0;
+							m_secretListUpdateStep = Config_Gnm.SECRET_FUNC_NON;
 							Destroy( m_back );
 						}break;
 					case ModalSecretShow.ResultNo.Back:{
@@ -236,7 +233,7 @@ public class ModalSecret : ModalBase
 								m_secretNo = m_lastNo;
 							}
 							SecretListUpdate = true;
-							m_secretListUpdateStep = 2;
+							m_secretListUpdateStep = Config_Gnm.SECRET_FUNC_NEXTPAGE;
 						}break;
 					case ModalSecretShow.ResultNo.Next:{
 							// 次ページNoに飛ばす
@@ -245,7 +242,7 @@ public class ModalSecret : ModalBase
 								m_secretNo = 1;
 							}
 							SecretListUpdate = true;
-							m_secretListUpdateStep = 2;
+							m_secretListUpdateStep = Config_Gnm.SECRET_FUNC_NEXTPAGE;
 						}break;
 				}
 			});

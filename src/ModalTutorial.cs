@@ -46,7 +46,7 @@ public class ModalTutorial : ModalBase
     {
         m_page++;
 
-        if (3 <= m_page)
+        if (Game.Config_Gnm.CONFIG_GNM_TUTORIAL_PAGE_MAX <= m_page)
         {
             OnClose();
         }

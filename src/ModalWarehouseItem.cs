@@ -16,7 +16,7 @@ public class ModalWarehouseItem : ModalScrollViewItem
 
 		MessageData messageData = GlobalObjects.Instance.MsgMaster;
 		string name = "";
-		bool known = Check_Unknown();	// 名前チェック
+		bool known = Check_Known();	// 名前チェック
 
 		GameObject spr_new = GameExtention.FindChild(gameObject, "spr_New");
 		GameObject spr_ex = GameExtention.FindChild(gameObject, "spr_Extra");
@@ -62,28 +62,28 @@ public class ModalWarehouseItem : ModalScrollViewItem
 	}
 
 	public void UpdatePutButton() {
-		bool flg = Check_Unknown();
-		bool btnFlg = false;
+		bool known = Check_Known();
+		bool canPut = false;
 		if(m_UserUnitInfo.unitId == "unit_0018"){
-			if(GlobalObjects.Instance.GC.yatai_GetEmptyIdx("unit_0018") != -1){
+			if(GlobalObjects.Instance.GC.yatai_GetEmptyIdx("unit_0018") != Config_Gnm.CONFIG_GNM_YATAI_IDX_ERR){
 				if( m_UserUnitInfo.lib.haveCount > 0 ) {
-					btnFlg = true;
+					canPut = true;
 				}
 			}
 		}else{
 			if(m_UserGame.gnm_yatai_use < m_UserGame.gnm_yatai_max) {	// 空きあり
 				if( m_UserUnitInfo.lib.haveCount > 0 ) {
-					btnFlg = true;
+					canPut = true;
 				}
 			}
 		}
 
-		if(btnFlg == true){
-			PutButton.SetActive(flg);	// 知らないGNMの場合は置けない
+		if(canPut == true){
+			PutButton.SetActive(known);	// 知らないGNMの場合は置けない
 			AlreadyPutMark.SetActive(false);	// 新規は置ける
 		}else{
 			PutButton.SetActive(false);	// 知らないGNMの場合は置けない
-			AlreadyPutMark.SetActive(flg);	// 新規は置ける
+			AlreadyPutMark.SetActive(known);	// 新規は置ける
 		}
 
 		// 所持枚数
@@ -96,13 +96,13 @@ public class ModalWarehouseItem : ModalScrollViewItem
 
 	/// <summary>　Lv表示 </summary>
 	public void UpdateLvCount() {
-		string exCount = string.Empty;
+		string lvText = string.Empty;
 		if(m_UserUnitInfo.unitId == "unit_0018"){	// ? のとき
-			exCount = "LV ??";
-		}else if(Check_Unknown()){	// unknownはクリア
-			exCount = "LV " + m_UserUnitInfo.lib.unitLv;
+			lvText = "LV ??";
+		}else if(Check_Known()){	// unknownはクリア
+			lvText = "LV " + m_UserUnitInfo.lib.unitLv;
 		}
-		GameExtention.SetChildLabelText( gameObject, "tx_gnm_item_lv", exCount );
+		GameExtention.SetChildLabelText( gameObject, "tx_gnm_item_lv", lvText );
 
 		UpdateLvBg(m_UserUnitInfo.lib.unitLv);
 	}
@@ -110,7 +110,7 @@ public class ModalWarehouseItem : ModalScrollViewItem
 	public void UpdateLvBg(int i_lv) {
 		string[] objName = { "ItemBack_Bg_NON", "ItemBack_Bg_Lv1", "ItemBack_Bg_Lv2", "ItemBack_Bg_Lv3", "ItemBack_Bg_EX" };
 		int idx = i_lv;
-		if(Check_Unknown() == false){	// unknown の時
+		if(Check_Known() == false){	// unknown の時
 			idx = 0;
 		}
 		if(m_UserUnitInfo.unitId == "unit_0018"){	// ? のとき
@@ -133,8 +133,8 @@ public class ModalWarehouseItem : ModalScrollViewItem
 		string exCount = string.Empty;
 		if(m_UserUnitInfo.unitId == "unit_0018"){	// ? は空にする
 			exCount = string.Empty;
-		}else if(Check_Unknown()){	// unknownはクリア
-			if( m_UserUnitInfo.lib.unitLv >= 3 ){
+		}else if(Check_Known()){	// unknownはクリア
+			if( m_UserUnitInfo.lib.unitLv >= Config_Gnm.CONFIG_GNM_ITEM_LV_MAX ){
 				exCount = "level max";
 			}else{
 				exCount = "next "+m_UserUnitInfo.lib.unitEx + "/" + m_UserUnitInfo.lib.nextEx;
@@ -148,7 +148,7 @@ public class ModalWarehouseItem : ModalScrollViewItem
 		string haveCount = string.Empty;
 		if(m_UserUnitInfo.unitId == "unit_0018"){	// ? は置いてあるかおかれていないかのみ
 			if(m_UserUnitInfo.lib.haveCount > 0 ) {	// 在庫あり
-				if(GlobalObjects.Instance.GC.yatai_GetEmptyIdx("unit_0018") == -1){
+				if(GlobalObjects.Instance.GC.yatai_GetEmptyIdx("unit_0018") == Config_Gnm.CONFIG_GNM_YATAI_IDX_ERR){
 					haveCount = "[FF2600]設置中　";
 				}else{
 					haveCount = "[FF2600]広告視聴で設置可能　";
@@ -156,7 +156,7 @@ public class ModalWarehouseItem : ModalScrollViewItem
 			}else{	// 在庫なし
 				haveCount = "[FF2600]時間経過で再入荷　";
 			}
-		}else if(Check_Unknown()){	// 在庫のチェック
+		}else if(Check_Known()){	// 在庫のチェック
 			if( m_UserUnitInfo.lib.haveCount > 0 ) {	// 在庫あり
 				haveCount = "×"+m_UserUnitInfo.lib.haveCount;
 			}else{	// 在庫なし
@@ -170,8 +170,8 @@ public class ModalWarehouseItem : ModalScrollViewItem
 	#endregion
 
 	#region GnmCheck
-	/// <summary>　未知のGNMにわかチェック </summary>
-	private bool Check_Unknown() {
+	/// <summary>　既知のGNMかチェック </summary>
+	private bool Check_Known() {
 		bool result = false;
 		if( m_UserUnitInfo != null && m_UserUnitInfo.have ){
 			result = true;

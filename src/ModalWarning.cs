@@ -104,21 +104,21 @@ public class ModalWarning : ModalBase
         GameExtention.SetLabelText(_caption, Caption);
 
         //YesNoか、OKか
-        GameObject _yesNoBtnRoot = GameExtention.FindChild(Base, "BtnLayout1L(013)");
-        GameObject _okBtnRoot = GameExtention.FindChild(Base, "BtnLayout2L(014)");
+        GameObject _okBtnRoot = GameExtention.FindChild(Base, "BtnLayout1L(013)");
+        GameObject _yesNoBtnRoot = GameExtention.FindChild(Base, "BtnLayout2L(014)");
         //選択肢なしにできるようにした
         GameObject _endBtnRoot = GameExtention.FindChild(Base, "BtnLayoutEnd");
 
         if (IsEnd)
         {
-            _yesNoBtnRoot.SetActive(false);
             _okBtnRoot.SetActive(false);
+            _yesNoBtnRoot.SetActive(false);
             _endBtnRoot.SetActive(true);
         }
         else
         {
-            _yesNoBtnRoot.SetActive(!Is2Button);
-            _okBtnRoot.SetActive(Is2Button);
+            _okBtnRoot.SetActive(!Is2Button);
+            _yesNoBtnRoot.SetActive(Is2Button);
             _endBtnRoot.SetActive(false);
             
         }

@@ -41,10 +41,10 @@ public class ModalZukan : ModalScrollView
 		MessageData mm	= GO.MsgMaster;
 
 		//ボタン用オブジェクト
-		m_btnThumbObj	= new GameObject[6];
+		m_btnThumbObj	= new GameObject[Config_Gnm.CONFIG_GNM_ZUKAN_DSP_MAX];
 
 		//unitid取得用
-		m_btn_unitId	= new string[6];
+		m_btn_unitId	= new string[Config_Gnm.CONFIG_GNM_ZUKAN_DSP_MAX];
 
 		//ボタンオブジェクト名
 		m_btnName		= new string[]
@@ -70,7 +70,7 @@ public class ModalZukan : ModalScrollView
 		RightPageButton.SetActive(true);
 
 		//initialize
-		m_selNo	= 0;
+		m_selNo	= Config_Gnm.CONFIG_GNM_ZUKAN_PAGE_CHAR;
 		m_page	= 0;
 
 		//ボタンイベント設定
@@ -113,7 +113,7 @@ public class ModalZukan : ModalScrollView
 		ClearZukanBtnAll();
 
 		//選択種別により描画を切り替える
-		if( m_selNo == 2)
+		if( m_selNo == Config_Gnm.CONFIG_GNM_ZUKAN_PAGE_JK)
 		{
 			//上毛カルタ
 			SetUpZukanBtnAll_Karuta();
@@ -144,7 +144,7 @@ public class ModalZukan : ModalScrollView
 			SaveData.UserUnitInfo unitInfo	= null;
 
 			//選択されているアイテム名表示用番号
-			if( m_selNo == 2)
+			if( m_selNo == Config_Gnm.CONFIG_GNM_ZUKAN_PAGE_JK)
 			{
 				//上毛かるた
 				msgNo	= i_idx + GetKaruta_SkipCnt() + 1;
@@ -157,10 +157,10 @@ public class ModalZukan : ModalScrollView
 				unitData	= GO.UM.GetData( unitId);
 				msgNo	= unitData.shopNumber;
 
-				if( m_selNo == 0)
+				if( m_selNo == Config_Gnm.CONFIG_GNM_ZUKAN_PAGE_CHAR)
 				{
 					//キャラクター（mst上位のshopnumberなので調整する）
-					msgNo	-= 29;
+					msgNo	-= Config_Gnm.CONFIG_GNM_DATACNT_CHAR_TOP;
 				}
 
 				unitInfo	= GO.UD.GetUnitInfo( unitId);
@@ -226,16 +226,16 @@ public class ModalZukan : ModalScrollView
 	{
 		int[] totalItemCount	= 
 		{ 
-			24	,		//キャラ図鑑の最大登録数
-			20	,		//アイテム図鑑の最大登録数
+			Config_Gnm.CONFIG_GNM_DATACNT_CHAR_MAX	,		//キャラ図鑑の最大登録数
+			Config_Gnm.CONFIG_GNM_DATACNT_ITEM_MAX	,		//アイテム図鑑の最大登録数
 			46	,		//上毛かるた図鑑の最大登録数
 		};
 
 		int[]	maxInPages	=
 		{
-			6,			//キャラ図鑑の最大表示数
-			6,			//アイテム図鑑の最大表示数
-			5,			//かるた図鑑の最大表示数
+			Config_Gnm.CONFIG_GNM_ZUKAN_DSP_MAX,			//キャラ図鑑の最大表示数
+			Config_Gnm.CONFIG_GNM_ZUKAN_DSP_MAX,			//アイテム図鑑の最大表示数
+			Config_Gnm.CONFIG_GNM_ZUKAN_DSP_KAUTA_MAX,			//かるた図鑑の最大表示数
 		};
 
 		int rem	= 0;
@@ -280,9 +280,9 @@ public class ModalZukan : ModalScrollView
 		SaveData.UserGame userGame	= GO.UD.data.game;
 		UnitMaster unitMaster	= GO.UM;
 		int start_idx			=  0;
-		int end					=  6;
+		int end					=  Config_Gnm.CONFIG_GNM_ZUKAN_DSP_MAX;
 		int list_cnt			=  0;
-		int uiSkipCount			=  m_page * 6;
+		int uiSkipCount			=  m_page * Config_Gnm.CONFIG_GNM_ZUKAN_DSP_MAX;
 		
 		if( m_page == m_page_max - 1)
 		{
@@ -294,7 +294,7 @@ public class ModalZukan : ModalScrollView
 			Game.SaveData.UserUnitInfo itemInfo	= userGame.userUnitInfo[order.ofs];
 			Game.AssetUnitMaster.Data itemData	= unitMaster.GetData(itemInfo.unitId);
 
-			if( m_selNo == 0)
+			if( m_selNo == Config_Gnm.CONFIG_GNM_ZUKAN_PAGE_CHAR)
 			{
 				//キャラクター(タイプが２以外)
 				if( itemData.unit_type_base == 2)
@@ -302,7 +302,7 @@ public class ModalZukan : ModalScrollView
 					continue;
 				}
 			}
-			else if( m_selNo == 1)
+			else if( m_selNo == Config_Gnm.CONFIG_GNM_ZUKAN_PAGE_ITEM)
 			{
 				//アイテム(タイプが2のみ)
 				if( itemData.unit_type_base != 2)
@@ -326,7 +326,7 @@ public class ModalZukan : ModalScrollView
 			}
 		}
 
-		if( start_idx < 6)
+		if( start_idx < Config_Gnm.CONFIG_GNM_ZUKAN_DSP_MAX)
 		{
 			for (int i = start_idx; i < end; ++i)
 			{
@@ -340,11 +340,11 @@ public class ModalZukan : ModalScrollView
 	///
 	public void		SetUpZukanBtnAll_Karuta()
 	{
-		SaveData.UserGame Game	= GO.UD.data.game;
+		SaveData.UserGame userGame	= GO.UD.data.game;
 		UnitMaster unitMaster	= GO.UM;
 		MessageData msg	= GO.MsgMaster;
 		int start_idx	=  0;
-		int end			=  5;
+		int end			=  Config_Gnm.CONFIG_GNM_ZUKAN_DSP_KAUTA_MAX;
 		int list_cnt	=  0;
 
 		//かるた画像用
@@ -361,7 +361,7 @@ public class ModalZukan : ModalScrollView
 		}
 
 		//精査
-		for( int i = 0; i < 6; i++)
+		for( int i = 0; i < Config_Gnm.CONFIG_GNM_ZUKAN_DSP_MAX; i++)
 		{
 			//< ボタン
 			GameObject btn = GameExtention.FindChild( this.gameObject , m_btnName[ i]);
@@ -386,7 +386,7 @@ public class ModalZukan : ModalScrollView
 					unitName	= string.Empty;
 
 					//ヒットチェック
-					if( CheckBtnActive( Game.gnm_karuta[ index]) == true)
+					if( CheckBtnActive( userGame.gnm_karuta[ index]) == true)
 					{
 						ks	= "KEY_karuta_ttl_" + string.Format( "{0:000}", index);
 
@@ -399,7 +399,7 @@ public class ModalZukan : ModalScrollView
 						SetItemBack( btn, true);
 
 						//NEWオブジェクト
-						SetNewMark( btn, Game.gnm_karuta_new[ index]);
+						SetNewMark( btn, userGame.gnm_karuta_new[ index]);
 					}
 					else
 					{
@@ -485,7 +485,7 @@ public class ModalZukan : ModalScrollView
 	private void	SetZukanBtnEvent()
 	{
 
-		for (int i = 0; i < 6; ++i)
+		for (int i = 0; i < Config_Gnm.CONFIG_GNM_ZUKAN_DSP_MAX; ++i)
 		{
 			// ボタンオブジェクト
 			GameObject btn	= GameExtention.FindChild( this.gameObject, m_btnName[ i]);
@@ -567,7 +567,7 @@ public class ModalZukan : ModalScrollView
 	///
 	private void	ClearZukanBtnAll()
 	{
-		for (int i = 0; i < 6; ++i)
+		for (int i = 0; i < Config_Gnm.CONFIG_GNM_ZUKAN_DSP_MAX; ++i)
 		{
 			ClearZukanBtn( i);
 		}
@@ -579,7 +579,7 @@ public class ModalZukan : ModalScrollView
 	public void OnZukanChange_Char()
 	{
 		//プレイヤー
-		m_selNo	= 0;
+		m_selNo	= Config_Gnm.CONFIG_GNM_ZUKAN_PAGE_CHAR;
 		m_page	= 0;
 
 		//アイテム更新フラグ
@@ -598,7 +598,7 @@ public class ModalZukan : ModalScrollView
 	public void OnZukanChange_Item()
 	{
 		//アイテム
-		m_selNo	= 1;
+		m_selNo	= Config_Gnm.CONFIG_GNM_ZUKAN_PAGE_ITEM;
 		m_page	= 0;
 
 		//アイテム更新フラグ
@@ -617,7 +617,7 @@ public class ModalZukan : ModalScrollView
 	public void OnZukanChange_Jk()
 	{
 		//上毛かるた選択
-		m_selNo	= 2;
+		m_selNo	= Config_Gnm.CONFIG_GNM_ZUKAN_PAGE_JK;
 		m_page	= 0;
 
 		//アイテム更新フラグ
@@ -637,7 +637,7 @@ public class ModalZukan : ModalScrollView
 	{
 		int	skip_cnt;
 
-		skip_cnt	= m_page * 5;
+		skip_cnt	= m_page * Config_Gnm.CONFIG_GNM_ZUKAN_DSP_KAUTA_MAX;
 		//最終ページ付近は調整
 		if( m_page >= m_page_max - 2)
 		{
@@ -719,12 +719,12 @@ public class ModalZukan : ModalScrollView
 	///
 	private void	SetNewMark( GameObject i_obj, bool i_dsp)
 	{
-		GameObject bg;
+		GameObject newMark;
 
 		//共通部分
-		bg	= GameExtention.FindChild( i_obj, "newmark");
+		newMark	= GameExtention.FindChild( i_obj, "newmark");
 
-		bg.SetActive( i_dsp);
+		newMark.SetActive( i_dsp);
 	}
 
 	///

@@ -87,7 +87,7 @@ public class ModalZukanShow : ModalBase
 
 
 			//MsgTypeはキャラクター、アイテム、上毛かるたを判別するのに使用
-			if( MsgType == 2)
+			if( MsgType == Config_Gnm.CONFIG_GNM_ZUKAN_PAGE_JK)
 			{
 				//上毛かるた用の設定
 				sctn	= "上毛かるた";
@@ -117,7 +117,7 @@ public class ModalZukanShow : ModalBase
 				m_ttlText = new string[]{"KEY_zukan_com02", "KEY_zukan_com03", "KEY_zukan_com04"};
 				//MsgTypeはキャラクター、アイテム、上毛かるたを判別するのに使用
 				//キャラクター
-				if(MsgType == 0)
+				if(MsgType == Config_Gnm.CONFIG_GNM_ZUKAN_PAGE_CHAR)
 				{
 					sctn = "見つけた数 " + unitInfo.lib.getCounts.ToString("D");
 					GameExtention.SetChildLabelText(m_Modal, "tx_getCnt", sctn);
