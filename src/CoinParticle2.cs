@@ -37,10 +37,10 @@ public class CoinParticle2 : MonoBehaviour
 		float rate = (float)m_count / (float)MoveFrame;
 		// x follows sin(π/2·rate), fast then slow, while y follows 1 − cos(π/2·rate), slow then
 		// fast. At rate 0.5, x has covered about 71% of its distance and y about 29%.
-		float signAdd = (ms_targetPos.x - m_startX) * Mathf.Sin ((float)Mathf.PI / 2f * rate);
-		float yTransform = (ms_targetPos.y - m_startY) * (1 + Mathf.Sin ((float)Mathf.PI / 2f * rate + (float)Mathf.PI * 1.5f));
-		pos.x = m_startX + signAdd;
-		pos.y = m_startY + yTransform;
+		float xOffset = (ms_targetPos.x - m_startX) * Mathf.Sin (Mathf.PI / 2f * rate);
+		float yOffset = (ms_targetPos.y - m_startY) * (1 + Mathf.Sin (Mathf.PI / 2f * rate + Mathf.PI * 1.5f));
+		pos.x = m_startX + xOffset;
+		pos.y = m_startY + yOffset;
 		transform.localPosition = pos;
 		// The count reaches 48 right after the move at rate 47/48, so the coin is destroyed there
 		// without a frame at rate 1.

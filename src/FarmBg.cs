@@ -28,18 +28,18 @@ public class FarmBg : ObjectBase
 		                                        backTexture.height *uiRoot.transform.localScale.y, 1f);
 
 		// 左右にあるパネルとの境界線を変動メニューカバーに渡す必要がある
-		if (GO.UD.data.conf.menuLayoutType == 0) {
+		if (GO.UD.data.conf.menuLayoutType == (byte)Game.GameTypes.MenuLayoutType.Left) {
 			GameExtention.SetLocalPositionX(MoveCollider.transform, FarmBg.LeftMenuLayoutPos);
 		} else {
 			GameExtention.SetLocalPositionX(MoveCollider.transform, FarmBg.RightMenuLayoutPos);
 		}
 
 		UIRoot uiRootScr = uiRoot.GetComponent<UIRoot>();
-		float  maxMangeRadio = (float)uiRootScr.manualWidth / (float)uiRootScr.manualHeight;
+		float  manualAspect = (float)uiRootScr.manualWidth / (float)uiRootScr.manualHeight;
 		// Screen aspect minus design aspect. A 1136 by 640 design (1.775) on a 2436 by 1125 screen
 		// (about 2.165) gives about 0.39, moving the right colliders +0.39 and the left ones
 		// -0.39. A narrower screen gives a negative value and pulls them inward.
-		float  scaleRatioRight =  (float)Screen.width / (float)Screen.height - maxMangeRadio;
+		float  scaleRatioRight =  (float)Screen.width / (float)Screen.height - manualAspect;
 
 		// コライダーのスケーリング
 		GameObject	colR = GameExtention.FindChild(base.gameObject, "Collider_r");
@@ -103,7 +103,7 @@ public class FarmBg : ObjectBase
 	{
 		// Chooses the same two x positions Awake uses for menuLayoutType, then tweens there over
 		// one second.
-		float moveCoverPos = (GO.UD.data.conf.menuLayoutType == 0) ? FarmBg.LeftMenuLayoutPos : FarmBg.RightMenuLayoutPos;
+		float moveCoverPos = (GO.UD.data.conf.menuLayoutType == (byte)Game.GameTypes.MenuLayoutType.Left) ? FarmBg.LeftMenuLayoutPos : FarmBg.RightMenuLayoutPos;
 		iTween.MoveTo(MoveCollider, iTween.Hash(
 			"islocal", true,
 			"x", moveCoverPos,

@@ -47,17 +47,17 @@ public class FukidasiMark : ObjectBase
 	{
 		switch (this.ModalState) {
 		case State.Open:
-			this.m_size += 0.1f;
-			this.m_sftx = m_sftx;
-			this.m_sfty += 8;
+			this.m_size += Game.Config_Gnm.CONFIG_GNM_SIZE_SFT;
+			this.m_sftx += Game.Config_Gnm.CONFIG_GNM_POS_SFT_X;
+			this.m_sfty += Game.Config_Gnm.CONFIG_GNM_POS_SFT_Y;
 			break;
 		case State.Close:
-			this.m_size -= 0.1f;
+			this.m_size -= Game.Config_Gnm.CONFIG_GNM_SIZE_SFT;
 			if (m_size < 0) {
 				m_size = 0;
 			}
-			this.m_sftx = m_sftx;
-			this.m_sfty -= 8;
+			this.m_sftx -= Game.Config_Gnm.CONFIG_GNM_POS_SFT_X;
+			this.m_sfty -= Game.Config_Gnm.CONFIG_GNM_POS_SFT_Y;
 			break;
 		}
 		this.transform.localScale = new Vector3 (this.m_size, this.m_size, 1);
@@ -94,8 +94,8 @@ public class FukidasiMark : ObjectBase
 	public void SetInitPosition (int i_yataiNo)
 	{
 		var userYataiData = SingletonMonoBehaviour<Game.GlobalObjects>.Instance.UD.data.game.userYataiData [i_yataiNo];
-		m_basex = userYataiData.yataiData.x * 580f + 20f;
-		m_basey = userYataiData.yataiData.y * 580f + 60f;
+		m_basex = userYataiData.yataiData.x * Game.Config_Gnm.CONFIG_GNM_BASE_POS_X + Game.Config_Gnm.CONFIG_GNM_BASE_SFT_X;
+		m_basey = userYataiData.yataiData.y * Game.Config_Gnm.CONFIG_GNM_BASE_POS_Y + Game.Config_Gnm.CONFIG_GNM_BASE_SFT_Y;
 		m_posx = m_basex;
 		m_posy = m_basey;
 		m_sftx = 0;
@@ -122,15 +122,15 @@ public class FukidasiMark : ObjectBase
 		switch (i_state) {
 		case State.Open:
 			this.ModalState = State.Idle;	
-			m_endtime = 120;
+			m_endtime = Game.Config_Gnm.CONFIG_FUKIDASI_TIME_IDLE;
 			break;
 		case State.Idle:	
 			this.ModalState = State.Close;	
-			m_endtime = 10;
+			m_endtime = Game.Config_Gnm.CONFIG_FUKIDASI_TIME_CLOSE;
 			break;
 		case State.Close:	
 			this.ModalState = State.Wait;	
-			m_endtime = 180;
+			m_endtime = Game.Config_Gnm.CONFIG_FUKIDASI_TIME_WAIT;
 			break;
 		case State.Wait:	
 			this.SetOpenFukidasi ();
@@ -142,7 +142,7 @@ public class FukidasiMark : ObjectBase
 	void SetOpenFukidasi ()
 	{
 		this.ModalState = State.Open;
-		m_endtime = 10;
+		m_endtime = Game.Config_Gnm.CONFIG_FUKIDASI_TIME_OPEN;
 		m_size = 0;
 		m_posx = m_basex;
 		m_posy = m_basey;

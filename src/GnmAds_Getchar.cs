@@ -80,7 +80,7 @@ public class GnmAds_Getchar : ObjectBase
 	//===================================
 	public void OnGetCoin()
 	{
-		GO.SE.Play( 4 );
+		GO.SE.Play( (int)PlaySoundSe.No.OK );
 		//ビデオ広告があるかどうか
 		if (_showVideo ()) {
 			m_state = State.Video;

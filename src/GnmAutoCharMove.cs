@@ -5,7 +5,7 @@ public class GnmAutoCharMove : ObjectBase
 	static Vector2 ms_targetPos = Vector2.zero;
 
 	[Header("移動パターン"),SerializeField] public int m_movePtn = 0;
-	float [,] _starPos = new float[3,3]{
+	float [,] _startPos = new float[3,3]{
 		{ 1.0f,   0.75f,    10.0f },
 		{ -1.0f,  0.7f,     10.0f },
 		{ 1.5f,   -0.7f,    10.0f }
@@ -23,9 +23,9 @@ public class GnmAutoCharMove : ObjectBase
 	protected override void _OnStart()
 	{
 		Vector3 ofs = this.transform.localPosition;
-		ofs.x = _starPos [m_movePtn,0];
-		ofs.y = _starPos [m_movePtn,1];
-		ofs.z = _starPos [m_movePtn,2];
+		ofs.x = _startPos [m_movePtn,0];
+		ofs.y = _startPos [m_movePtn,1];
+		ofs.z = _startPos [m_movePtn,2];
 		this.transform.localPosition = ofs;
 
 		ms_targetPos.x = _endPos [m_movePtn,0];

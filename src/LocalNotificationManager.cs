@@ -28,7 +28,7 @@ public class LocalNotificationManager {
 	{
 		DebugUtility.Log("SetLocalNotification. time: " + i_time.ToString() + " message: " + i_message);
 		using (AndroidJavaClass cls = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
-		using (AndroidJavaObject ojb = new AndroidJavaObject("htjads.androidlib.localNotification"))
+		using (AndroidJavaObject obj = new AndroidJavaObject("htjads.androidlib.localNotification"))
 		{
 			// Java-side failures arrive as AndroidJavaException and are only logged, so callers
 			// never see them.
@@ -41,7 +41,7 @@ public class LocalNotificationManager {
 				// Example: i_no 3 gives ID 7045063.
 				param[3] = NOTIFICATION_ID_START + i_no;
 
-				ojb.Call("sendNotification", param);
+				obj.Call("sendNotification", param);
 			}
 			catch (AndroidJavaException e)
 			{
@@ -57,7 +57,7 @@ public class LocalNotificationManager {
 	{
 		DebugUtility.Log("RemoveAllNotification");
 		using (AndroidJavaClass cls = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
-		using (AndroidJavaObject ojb = new AndroidJavaObject("htjads.androidlib.localNotification"))
+		using (AndroidJavaObject obj = new AndroidJavaObject("htjads.androidlib.localNotification"))
 		{
 			try
 			{
@@ -65,7 +65,7 @@ public class LocalNotificationManager {
 				param[0] = NOTIFICATION_ID_START;
 				param[1] = NOTIFICATION_ID_COUNT;
 
-				ojb.Call("cancelNotification", param);
+				obj.Call("cancelNotification", param);
 			}
 			catch (AndroidJavaException e)
 			{

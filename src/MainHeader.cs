@@ -173,7 +173,7 @@ public class MainHeader : ObjectBase
 		float aspect2 = (float)Screen.width/Screen.height;
 		float diff = aspect2 - aspect1;
 		if( diff > 0 ) {
-			float adjust = diff*520f;
+			float adjust = diff*Game.Config.CONFIG_CATEGORY_SCREEN_VALUE;
 			CoinObject.transform.localPosition += new Vector3(adjust,0,0);
 			AnimalCountObject.transform.localPosition += new Vector3(adjust,0,0);
 			BaitGaugeObject.transform.localPosition += new Vector3(-adjust,0,0);
@@ -334,10 +334,10 @@ public class MainHeader : ObjectBase
 				else
 					m_dispEx--;
 			}
-			if (m_dispEx > 99999)
-				m_dispEx = 99999;
+			if (m_dispEx > Game.Config_Gnm.CONFIG_GNM_EX_LIMIT)
+				m_dispEx = Game.Config_Gnm.CONFIG_GNM_EX_LIMIT;
 
-			if (ud.GetGnmLv () < 99 && m_dispEx >= m_nextEx) {
+			if (ud.GetGnmLv () < Game.Config_Gnm.CONFIG_GNM_LV_LIMIT && m_dispEx >= m_nextEx) {
 				//レベルアップ！
 				ud.SetNextLevelState (m_dispEx);
 				GO.GC.CheckGoNextStage ();
@@ -352,7 +352,7 @@ public class MainHeader : ObjectBase
 	// テキスト
 	//========================================
 	private void _DrawEx() {
-		if (99 > GO.UD.GetGnmLv ()) {
+		if (Game.Config_Gnm.CONFIG_GNM_LV_LIMIT > GO.UD.GetGnmLv ()) {
 			Game.UserData ud = GO.UD;
 			long base_ex = ud.GetGnmNextEx_base (); 
 			float mEx = m_dispEx - base_ex;

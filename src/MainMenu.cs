@@ -86,7 +86,7 @@ public class MainMenu : ObjectBase
 
 	private void _PlaySe()
 	{
-		GO.SE.Play( 4 );
+		GO.SE.Play( (int)PlaySoundSe.No.OK );
 	}
 	//----------------------------------------
 	// 実行

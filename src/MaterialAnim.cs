@@ -19,7 +19,7 @@ public class MaterialAnim : MonoBehaviour
 		Idle = 0,
 		Move,
 		Loop,
-		____, 
+		Dummy, 
 	}
 	public enum Dir{
 		N = 0,	// NONE
@@ -78,7 +78,7 @@ public class MaterialAnim : MonoBehaviour
 	{
 		m_scale = transform.localScale;
 
-		m_animNo = AnimNo.____;	// Dir に最初は更新してほしいのでダミー値
+		m_animNo = AnimNo.Dummy;	// Dir に最初は更新してほしいのでダミー値
 		m_animIndex = -1;
 		Dir dir = UnityEngine.Random.value > 0.5f ? Dir.L : Dir.R;
 
@@ -125,7 +125,7 @@ public class MaterialAnim : MonoBehaviour
 		if (loopAnime != 0) 
 		{
 			m_animNo = AnimNo.Loop;
-			m_dir = 1;
+			m_dir = (short)Dir.L;
 			var i = s_anims [(int)m_animNo]._INDEX;
 			m_mesh.uv = _GetTextureUV (i, line);
 			SetFlip (Dir.L);
@@ -135,10 +135,9 @@ public class MaterialAnim : MonoBehaviour
 		}
 		else
 		{
-			m_animNo = AnimNo.____;
-			m_dir = 1;
-			var i = 0;
-			m_mesh.uv = _GetTextureUV (i, line);
+			m_animNo = AnimNo.Dummy;
+			m_dir = (short)Dir.L;
+			m_mesh.uv = _GetTextureUV (0, line);
 			SetFlip (Dir.L);
 			m_animIndex = 0;
 			m_animFrame = frame;

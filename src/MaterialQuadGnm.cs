@@ -22,13 +22,13 @@ public class MaterialQuadGnm : MaterialQuad
 	/// <param name="i_itemData">アイテムのマスターデータ</param>
 	public void SetTexture( AssetUnitMaster.Data i_itemData )
 	{
-		int spr_line = (int)(i_itemData.texPos);	// テクスチャ行
+		int spr_line = i_itemData.texPos;	// テクスチャ行
 
 		// サイズパターンは字の文字列から受け取る
 		int spr_sizePtn = GetSprSize (i_itemData.texName);
 
-		MeshFilter mesh = this.GetComponent<MeshFilter> ();
-		mesh.mesh.uv = _GetTextureUV(0, spr_line, spr_sizePtn);  //ここで切り出し位置調整しています
+		MeshFilter filter = this.GetComponent<MeshFilter> ();
+		filter.mesh.uv = _GetTextureUV(0, spr_line, spr_sizePtn);  //ここで切り出し位置調整しています
 
 		//スケーリング
 		Vector3 scaling = this.transform.localScale;
@@ -42,8 +42,8 @@ public class MaterialQuadGnm : MaterialQuad
 	/// </summary>
 	public void SetTexture(int i_cellNo, int i_texPos, int i_sizePtn, float i_size)
 	{
-		MeshFilter mesh = this.GetComponent<MeshFilter> ();
-		mesh.mesh.uv = _GetTextureUV_2(i_cellNo, i_texPos, i_sizePtn);  //ここで切り出し位置調整しています
+		MeshFilter filter = this.GetComponent<MeshFilter> ();
+		filter.mesh.uv = _GetTextureUV_2(i_cellNo, i_texPos, i_sizePtn);  //ここで切り出し位置調整しています
 
 		//スケーリング
 		Vector3 scaling = this.transform.localScale;
@@ -54,17 +54,17 @@ public class MaterialQuadGnm : MaterialQuad
 
 	public int GetSprSize(string i_texName)
 	{
-		char num = i_texName [5];		//名前の6文字目でサイズが変わる
+		char sizeKey = i_texName [5];		//名前の6文字目でサイズが変わる
 
 		int size = 1;
 
-		switch (num) {
-		case 'M': size = 1; break;
-		case 'L': size = 2; break;
+		switch (sizeKey) {
+		case 'M': size = (int)MaterialAnim.SizePattern.M; break;
+		case 'L': size = (int)MaterialAnim.SizePattern.L; break;
 		default:
-			switch (num) {	// 串肉タイプ
+			switch (sizeKey) {	// 串肉タイプ
 			case 'A': size = 1; break;
-			case 'S': size = 0; break;
+			case 'S': size = (int)MaterialAnim.SizePattern.S; break;
 			default:
 				size = 1;
 				break;

@@ -12,7 +12,7 @@ public class OpenUIAnim : ObjectBase
 	{
 		base._OnStart();
 
-		bool m_destroyImmediate = false;
+		bool isAlphaFade = false;
 
 		FadeIn();
 
@@ -62,11 +62,11 @@ public class OpenUIAnim : ObjectBase
     			                    "onupdate","_updateSetAlpha",
     			                    "oncomplete","_finishSetAlpha")
     			                    );
-				m_destroyImmediate = true;
+				isAlphaFade = true;
 			}
 		}
 
-		if(m_destroyImmediate == false)
+		if(isAlphaFade == false)
 		{
 			Destroy(this);
 		}

@@ -96,8 +96,8 @@ public class Thumbnail : MonoBehaviour {
     }
 
     // 指定のサイズ
-    int size = (int)sizeChip;
-    int height = (int)size;
+    int size = sizeChip;
+    int height = size;
     cp.SetDimensions(size, height);
     cp.pivot = this.Pivot;
     
