@@ -678,7 +678,6 @@ public class Unit : UnityEngine.MonoBehaviour {
       if ( m_shadow != null ) {
         Vector3 scale = m_shadow.transform.localScale;
         // 現在の処置用. 本来要素の追加が決まったら、どうなるかが決まる
-        scale = m_shadow.transform.localScale;
         scale.x = 0.3f;
         scale.y = 0.1f;
         m_shadow.transform.localScale = scale;
